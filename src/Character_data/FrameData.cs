@@ -1,0 +1,27 @@
+using System.Xml.Serialization;
+using System.Xml;
+using UnityEngine;
+
+public class FrameData
+{
+	//	CharacterName
+	[XmlAttribute("id")]
+	public string Character;
+
+	//	Attacks
+	[XmlArrayItem("Attack")]
+	[XmlArray]
+	private Attack[] AttackArray;
+
+	//	JumpPrep
+	[XmlElement("JumpPrep")]
+	public float JumpPreparationFrames { get; set; }
+
+	//	Landing
+	[XmlElement("Landing")]
+	public float LandingFrames { get; set; }
+
+	//	MidAirJumpPrep
+	[XmlElement("MidAirJumpPrep")]
+	public float MidAirJumpFrames { get; set; }
+}
