@@ -8,6 +8,8 @@ namespace Scenes
         public static void RegisterAll()
         {
             Engine.RegisterScene("Title", TitleScene.Build);
+            Engine.RegisterScene("Freeplay_BattlePrep", BattlePrepScene.Build);
+            Engine.RegisterScene("Credits", CreditsScene.Build);
         }
     }
 }
