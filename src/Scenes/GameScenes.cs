@@ -10,6 +10,7 @@ namespace Scenes
             Engine.RegisterScene("Title", TitleScene.Build);
             Engine.RegisterScene("Freeplay_BattlePrep", BattlePrepScene.Build);
             Engine.RegisterScene("Credits", CreditsScene.Build);
+            Engine.RegisterScene("FreePlay_Selection", FreePlaySelectionScene.Build);
         }
     }
 }

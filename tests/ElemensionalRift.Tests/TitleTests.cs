@@ -43,5 +43,22 @@ namespace ElemensionalRift.Tests
             Game.Frames(2);
             Assert.Equal("Title", Engine.LoadedScene);
         }
+
+        [Fact]
+        public void AttackOnBattleAndCreditsLoadsTheirScenes()
+        {
+            Game.Start("Title");
+            Game.Frames(210);
+            Game.Press("P1 Attack");
+            Game.Frames(1);
+            Assert.Equal("FreePlay_Selection", Engine.LoadedScene);
+
+            Game.Start("Title");
+            Game.Frames(210);
+            Game.Hold("P1 Vertical", 1f, 8);
+            Game.Press("P1 Attack");
+            Game.Frames(1);
+            Assert.Equal("Credits", Engine.LoadedScene);
+        }
     }
 }
