@@ -8,6 +8,7 @@ namespace Scenes
         public static void RegisterAll()
         {
             Engine.RegisterScene("Title", TitleScene.Build);
+            Engine.RegisterScene("Gameplay", GameplayScene.Build);
         }
     }
 }

@@ -256,18 +256,21 @@ namespace UnityEngine
             return x < y ? ((long)x << 32) | (uint)y : ((long)y << 32) | (uint)x;
         }
 
-        static bool Overlap(Collider2D a, Collider2D b, out Vector2 push, float a_fSlop)
+        // Overlap of two bounds within the slop; the normal points from b to a along the axis of least overlap, and
+        // push is what moves a out of b (zero when they only touch within the slop).
+        static bool Overlap(Collider2D a, Collider2D b, out Vector2 push, out Vector2 normal, float a_fSlop)
         {
             Vector2 amin, amax, bmin, bmax;
             a.WorldBounds(out amin, out amax);
             b.WorldBounds(out bmin, out bmax);
             push = Vector2.zero;
+            normal = Vector2.zero;
             float ox = Math.Min(amax.x, bmax.x) - Math.Max(amin.x, bmin.x);
             float oy = Math.Min(amax.y, bmax.y) - Math.Max(amin.y, bmin.y);
             if (ox < -a_fSlop || oy < -a_fSlop) return false;
-            // Push a out of b along the axis of least overlap.
-            if (ox < oy) push = new Vector2((amin.x + amax.x) < (bmin.x + bmax.x) ? -ox : ox, 0);
-            else push = new Vector2(0, (amin.y + amax.y) < (bmin.y + bmax.y) ? -oy : oy);
+            if (ox < oy) normal = new Vector2((amin.x + amax.x) < (bmin.x + bmax.x) ? -1f : 1f, 0f);
+            else normal = new Vector2(0f, (amin.y + amax.y) < (bmin.y + bmax.y) ? -1f : 1f);
+            push = normal * Math.Max(0f, Math.Min(ox, oy));
             return true;
         }
 
@@ -293,11 +296,11 @@ namespace UnityEngine
                     if (ra != null && ra == rb) continue;
                     if (GetIgnoreLayerCollision(a.gameObject.layer, b.gameObject.layer)) continue;
                     bool dynA = ra != null && !ra.isKinematic, dynB = rb != null && !rb.isKinematic;
-                    Vector2 push;
+                    Vector2 push, n;
                     long key = PairKey(a, b);
                     if (a.isTrigger || b.isTrigger)
                     {
-                        if (!Overlap(a, b, out push, 0f)) continue;
+                        if (!Overlap(a, b, out push, out n, 0f)) continue;
                         triggering.Add(key);
                         if (!s_Triggering.Contains(key))
                         {
@@ -307,34 +310,25 @@ namespace UnityEngine
                         continue;
                     }
                     if (!dynA && !dynB) continue;
-                    if (!Overlap(a, b, out push, 0.01f)) continue;
+                    if (!Overlap(a, b, out push, out n, 0.01f)) continue;
                     touching.Add(key);
                     // Velocities before the contact takes them, for the messages.
                     Vector2 va = ra != null ? ra.velocity : Vector2.zero, vb = rb != null ? rb.velocity : Vector2.zero;
-                    if (push.sqrMagnitude > 1e-12f)
-                    {
-                        if (dynA && dynB) { Move(ra, push * 0.5f); Move(rb, -push * 0.5f); }
-                        else if (dynA) Move(ra, push);
-                        else Move(rb, -push);
-                    }
+                    if (dynA && dynB) { Move(ra, push * 0.5f); Move(rb, -push * 0.5f); }
+                    else if (dynA) Move(ra, push);
+                    else Move(rb, -push);
+                    // The contact takes the velocity into the surface, before the messages as Unity's solver does.
+                    if (dynA && Vector2.Dot(ra.velocity, n) < 0) ra.velocity -= n * Vector2.Dot(ra.velocity, n);
+                    if (dynB && Vector2.Dot(rb.velocity, -n) < 0) rb.velocity += n * Vector2.Dot(rb.velocity, -n);
                     bool enter = !s_Touching.Contains(key);
                     Collider2D c1 = a, c2 = b;
                     Rigidbody2D r1 = ra, r2 = rb;
-                    Vector2 n = push.normalized;
                     messages.Add(() =>
                     {
                         string msg = enter ? "OnCollisionEnter2D" : "OnCollisionStay2D";
                         SendCollision(c1, c2, r2, va - vb, msg);
                         SendCollision(c2, c1, r1, vb - va, msg);
                     });
-                    if (n != Vector2.zero)
-                    {
-                        messages.Add(() =>
-                        {
-                            if (dynA && Vector2.Dot(r1.velocity, n) < 0) r1.velocity -= n * Vector2.Dot(r1.velocity, n);
-                            if (dynB && Vector2.Dot(r2.velocity, -n) < 0) r2.velocity -= -n * Vector2.Dot(r2.velocity, -n);
-                        });
-                    }
                 }
             }
             s_Touching = touching;
