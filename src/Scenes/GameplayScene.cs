@@ -34,7 +34,7 @@ namespace Scenes
         static partial void BuildDrakeSpecials(Drake a_Drake);
         static partial void BuildItems(ItemManager a_ItemManager);
         static partial void BuildPlatforms();
-        static partial void BuildExtras(GameplayCamera a_Camera);
+        static partial void BuildScreenshotsAndData(GameplayCamera a_Camera);
 
         public static void Build()
         {
@@ -70,7 +70,7 @@ namespace Scenes
             GameplayCamera gameplayCamera = camera.gameObject.AddComponent<GameplayCamera>();
             gameplayCamera.m_pFBackground = background;
             manager.m_Camera = gameplayCamera;
-            BuildExtras(gameplayCamera);
+            BuildScreenshotsAndData(gameplayCamera);
         }
 
         // Kaizen's Honden: the ground the two low spawn points stand over, and the roof pieces under the four high ones.

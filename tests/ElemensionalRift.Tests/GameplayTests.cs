@@ -14,7 +14,7 @@ namespace ElemensionalRift.Tests
         // Started at Gameplay, CharacterManager's fallback puts Drake in slot 1 and Kaizen in slot 2, both players.
         static CharacterBase Fighter(int a_iSlot) { return Game.Find<CharacterManager>().getCharacterArray(a_iSlot).GetComponent<CharacterBase>(); }
 
-        // Sets a fighter down on open ground (no roof above) at rest.
+        // Sets a fighter down on the ground at rest (x = 30 has no roof above).
         static void Place(CharacterBase a_Fighter, float a_fX)
         {
             a_Fighter.transform.position = new Vector3(a_fX, 2.375f, 0f);
