@@ -11,6 +11,7 @@ namespace Scenes
             Engine.RegisterScene("Freeplay_BattlePrep", BattlePrepScene.Build);
             Engine.RegisterScene("Credits", CreditsScene.Build);
             Engine.RegisterScene("FreePlay_Selection", FreePlaySelectionScene.Build);
+            Engine.RegisterScene("Gameplay", GameplayScene.Build);
         }
     }
 }
