@@ -503,7 +503,8 @@ namespace UnityEngine
             GameObject go = a_Obj as GameObject;
             if (go == null)
             {
-                Component c = (Component)a_Obj;
+                Component c = a_Obj as Component;
+                if (c == null) { a_Obj.m_Destroyed = true; return; }
                 if (c is Transform) { DestroyNow(c.gameObject); return; }
                 c.m_Destroyed = true;
                 c.gameObject.m_Components.Remove(c);
