@@ -79,9 +79,11 @@ namespace UnityEngine
         public float angularDrag = 0.05f;
         public Vector2 velocity;
         public float angularVelocity;
-        public bool isKinematic;
         public bool freezeRotation;
         internal bool m_Sleeping;
+        bool m_bKinematic;
+        // Changing the body's type wakes it, as Box2D's SetType does.
+        public bool isKinematic { get { return m_bKinematic; } set { m_bKinematic = value; m_Sleeping = false; } }
         Vector2 m_Force;
         float m_Torque;
 
