@@ -113,11 +113,8 @@ namespace UnityEngine
 
         internal void Integrate(float dt)
         {
-            if (isKinematic)
-            {
-                transform.position = transform.position + (Vector3)(velocity * dt);
-                return;
-            }
+            // As in Unity 5 before 5.5, a kinematic body moves only where scripts set it, whatever its velocity.
+            if (isKinematic) return;
             if (m_Sleeping) return;
             velocity += (Physics2D.gravity * gravityScale + m_Force / mass) * dt;
             velocity *= 1f / (1f + drag * dt);
