@@ -58,5 +58,17 @@ namespace ElemensionalRift.Tests
         public static bool Drawn(string a_Text) { return Texts().Any(t => t.Contains(a_Text)); }
         public static bool Logged(string a_Text) { return Debug.History.Any(l => l.Contains(a_Text)); }
         public static T Find<T>() where T : UnityEngine.Object { return UnityEngine.Object.FindObjectOfType<T>(); }
+        public static void AssertNoExceptions() { Xunit.Assert.DoesNotContain(Debug.History, l => l.StartsWith("Exception")); }
+
+        // The fighter in a slot; started at Gameplay, CharacterManager's fallback puts Drake in slot 0 and Kaizen in
+        // slot 1, both players facing right.
+        public static BelneTra.CharacterBase Fighter(int a_iSlot) { return Find<ERCharManager.CharacterManager>().getCharacterArray(a_iSlot).GetComponent<BelneTra.CharacterBase>(); }
+
+        // Sets a fighter down at rest, by default standing on the ground (x = 30 has no roof above).
+        public static void Place(BelneTra.CharacterBase a_Fighter, float a_fX, float a_fY = 2.375f)
+        {
+            a_Fighter.transform.position = new Vector3(a_fX, a_fY, 0f);
+            a_Fighter.GetComponent<Rigidbody2D>().velocity = Vector2.zero;
+        }
     }
 }

@@ -11,16 +11,6 @@ namespace ElemensionalRift.Tests
     {
         static readonly Vector2[] s_SpawnPoints = { new Vector2(7f, 3.5f), new Vector2(-7f, 3.5f), new Vector2(-5f, 12f), new Vector2(-13f, 16f), new Vector2(6f, 12f), new Vector2(18f, 8f) };
 
-        // Started at Gameplay, CharacterManager's fallback puts Drake in slot 1 and Kaizen in slot 2, both players.
-        static CharacterBase Fighter(int a_iSlot) { return Game.Find<CharacterManager>().getCharacterArray(a_iSlot).GetComponent<CharacterBase>(); }
-
-        // Sets a fighter down on the ground at rest (x = 30 has no roof above).
-        static void Place(CharacterBase a_Fighter, float a_fX)
-        {
-            a_Fighter.transform.position = new Vector3(a_fX, 2.375f, 0f);
-            a_Fighter.GetComponent<Rigidbody2D>().velocity = Vector2.zero;
-        }
-
         static int TexturesDrawn(string a_Name) { return GUI.Drawn.Count(c => c.texture != null && c.texture.name == a_Name); }
 
         // The select screen's choices for a match started here: Kaizen for P1 and Drake, played as given, for P2.
@@ -68,7 +58,7 @@ namespace ElemensionalRift.Tests
         {
             Game.Start("Gameplay");
             Game.Frames(1);
-            CharacterBase p1 = Fighter(0), p2 = Fighter(1);
+            CharacterBase p1 = Game.Fighter(0), p2 = Game.Fighter(1);
             Assert.IsType<Drake>(p1);
             Assert.IsType<Kaizen>(p2);
             Assert.Contains(s_SpawnPoints, s => s.x == p1.transform.position.x);
@@ -76,8 +66,8 @@ namespace ElemensionalRift.Tests
             Assert.NotEqual(p1.transform.position.x, p2.transform.position.x);
 
             // On screen, the label sits above the fighter.
-            Place(p1, -3f);
-            Place(p2, 3f);
+            Game.Place(p1, -3f);
+            Game.Place(p2, 3f);
             Game.Frames(30);
             Assert.Equal(eCharacterState.ePSIdle, p1.m_PlayState);
             GUI.Call label = GUI.Drawn.Single(c => c.text == "1P");
@@ -87,7 +77,7 @@ namespace ElemensionalRift.Tests
             Assert.Equal(2, TexturesDrawn("Character Icons Large"));
             Assert.Equal(2, TexturesDrawn("Character Icons Small"));
             Assert.Equal(4, TexturesDrawn("Elemental Gauge"));
-            Assert.DoesNotContain(Debug.History, l => l.StartsWith("Exception"));
+            Game.AssertNoExceptions();
         }
 
         [Fact]
@@ -95,8 +85,8 @@ namespace ElemensionalRift.Tests
         {
             Game.Start("Gameplay");
             Game.Frames(10);
-            CharacterBase p1 = Fighter(0);
-            Place(p1, 30f);
+            CharacterBase p1 = Game.Fighter(0);
+            Game.Place(p1, 30f);
             Game.Frames(20);
 
             Game.Hold("P1 Horizontal", 1f, 20);
@@ -152,9 +142,9 @@ namespace ElemensionalRift.Tests
             {
                 foreach (eCharacterState attack in attacks)
                 {
-                    CharacterBase a = Fighter(attacker), v = Fighter(1 - attacker);
-                    Place(a, 30f);
-                    Place(v, 30.4f);
+                    CharacterBase a = Game.Fighter(attacker), v = Game.Fighter(1 - attacker);
+                    Game.Place(a, 30f);
+                    Game.Place(v, 30.4f);
                     Game.Frames(40);
                     Attack(a, "P" + (attacker + 1), attack);
                     float rise = WaitForHit(v, 30);
@@ -170,9 +160,9 @@ namespace ElemensionalRift.Tests
             }
 
             // Drake guards Kaizen's standing attack: a sliver of the damage, no knockback.
-            CharacterBase kaizen = Fighter(1), drake = Fighter(0);
-            Place(kaizen, 30f);
-            Place(drake, 30.4f);
+            CharacterBase kaizen = Game.Fighter(1), drake = Game.Fighter(0);
+            Game.Place(kaizen, 30f);
+            Game.Place(drake, 30.4f);
             Game.Frames(40);
             Input.SetButton("P1 Guard", true);
             Game.Frames(2);
@@ -191,13 +181,13 @@ namespace ElemensionalRift.Tests
             KeyCode[] keys = { KeyCode.Alpha1, KeyCode.Alpha2 };
             for (int slot = 0; slot < 2; slot++)
             {
-                CharacterBase fighter = Fighter(slot);
+                CharacterBase fighter = Game.Fighter(slot);
                 Game.Press(keys[slot]);
                 Assert.Equal(eCharacterState.ePSFaint, fighter.m_PlayState);
                 Assert.True(Game.Drawn("K.O."));
-                for (int i = 0; i < 30 && Fighter(slot) == fighter; i++) Game.Frames(1);
+                for (int i = 0; i < 30 && Game.Fighter(slot) == fighter; i++) Game.Frames(1);
 
-                CharacterBase respawned = Fighter(slot);
+                CharacterBase respawned = Game.Fighter(slot);
                 Assert.NotSame(fighter, respawned);
                 Assert.Contains(s_SpawnPoints, s => s == (Vector2)respawned.transform.position);
                 DeathExplosion explosion = Game.Find<DeathExplosion>();
@@ -217,11 +207,11 @@ namespace ElemensionalRift.Tests
             Game.Start("Gameplay");
             SelectKaizenAndDrake(eCMInput.eCMIAI);
             Game.Frames(10);
-            CharacterBase p1 = Fighter(0), ai = Fighter(1);
+            CharacterBase p1 = Game.Fighter(0), ai = Game.Fighter(1);
             Assert.True(Game.Drawn("1P"));
             Assert.True(Game.Drawn("AI2"));
-            Place(p1, 25f);
-            Place(ai, 30f);
+            Game.Place(p1, 25f);
+            Game.Place(ai, 30f);
             Game.Frames(20);
             WaitUntilIdle(ai);
             Game.Press(KeyCode.Alpha7);
@@ -242,8 +232,8 @@ namespace ElemensionalRift.Tests
         {
             Game.Start("Gameplay");
             Game.Frames(10);
-            Place(Fighter(0), 10f);
-            Place(Fighter(1), 14f);
+            Game.Place(Game.Fighter(0), 10f);
+            Game.Place(Game.Fighter(1), 14f);
             Game.Frames(120);
             Vector3 camera = Camera.main.transform.position;
             Assert.InRange(camera.x, 9f, 12f);
@@ -252,8 +242,8 @@ namespace ElemensionalRift.Tests
             Assert.Equal(camera.x, background.position.x, 1);
             Assert.Equal(camera.y, background.position.y, 1);
 
-            Place(Fighter(0), 38f);
-            Place(Fighter(1), 40f);
+            Game.Place(Game.Fighter(0), 38f);
+            Game.Place(Game.Fighter(1), 40f);
             Game.Frames(400);
             Assert.InRange(Camera.main.transform.position.x, 31.5f, 32f);
         }
@@ -265,8 +255,8 @@ namespace ElemensionalRift.Tests
             SelectKaizenAndDrake(eCMInput.eCMIAI);
             Game.Find<GameplayManager>().m_bCameraFollowAI = false;
             Game.Frames(10);
-            Place(Fighter(0), 20f);
-            Place(Fighter(1), -20f);
+            Game.Place(Game.Fighter(0), 20f);
+            Game.Place(Game.Fighter(1), -20f);
             Game.Frames(180);
             Assert.True(Camera.main.transform.position.x > 15f);
         }
@@ -276,12 +266,12 @@ namespace ElemensionalRift.Tests
         {
             Game.Start("Gameplay");
             Game.Frames(10);
-            CharacterBase kaizen = Fighter(1), drake = Fighter(0);
+            CharacterBase kaizen = Game.Fighter(1), drake = Game.Fighter(0);
             float[] pushed = new float[2];
             for (int i = 0; i < 2; i++)
             {
-                Place(kaizen, 30f);
-                Place(drake, 30.4f);
+                Game.Place(kaizen, 30f);
+                Game.Place(drake, 30.4f);
                 drake.m_fHealth = i * 200f;
                 Game.Frames(40);
                 Attack(kaizen, "P2", eCharacterState.ePSStandAttack);
@@ -299,9 +289,9 @@ namespace ElemensionalRift.Tests
         {
             Game.Start("Gameplay");
             Game.Frames(10);
-            CharacterBase kaizen = Fighter(1), drake = Fighter(0);
-            Place(kaizen, 30f);
-            Place(drake, 30.4f);
+            CharacterBase kaizen = Game.Fighter(1), drake = Game.Fighter(0);
+            Game.Place(kaizen, 30f);
+            Game.Place(drake, 30.4f);
             Game.Frames(20);
             Input.SetButton("P1 Guard", true);
             Game.Frames(2);

@@ -19,15 +19,6 @@ namespace ElemensionalRift.Tests
         const float c_fGroundTop = 2f;
         const float c_fRoofTop = 11f;
 
-        // Started at Gameplay, Drake is in slot 1 and Kaizen in slot 2, both players, facing right.
-        static CharacterBase Fighter(int a_iSlot) { return Game.Find<CharacterManager>().getCharacterArray(a_iSlot).GetComponent<CharacterBase>(); }
-
-        static void Place(CharacterBase a_Fighter, float a_fX, float a_fTop = c_fGroundTop)
-        {
-            a_Fighter.transform.position = new Vector3(a_fX, a_fTop + 0.375f, 0f);
-            a_Fighter.GetComponent<Rigidbody2D>().velocity = Vector2.zero;
-        }
-
         // Drops an item as the manager does, but here and now: its ItemPrep, then the item, which lands and waits.
         static ItemBase Drop(int a_iItem, float a_fX, float a_fTop = c_fGroundTop)
         {
@@ -84,7 +75,7 @@ namespace ElemensionalRift.Tests
             FramesUntil(() => !item, 800);
             Assert.InRange(Time.frameCount - (first + 122), 600, 625);
             Assert.DoesNotContain(item.gameObject, manager.GetItemList());
-            Assert.DoesNotContain(Debug.History, l => l.StartsWith("Exception"));
+            Game.AssertNoExceptions();
         }
 
         [Fact]
@@ -92,13 +83,13 @@ namespace ElemensionalRift.Tests
         {
             Game.Start("Gameplay");
             Game.Frames(10);
-            CharacterBase p1 = Fighter(0), p2 = Fighter(1);
-            Place(p1, 26f);
-            Place(p2, 38f);
+            CharacterBase p1 = Game.Fighter(0), p2 = Game.Fighter(1);
+            Game.Place(p1, 26f);
+            Game.Place(p2, 38f);
             ItemBase zapper = Drop(c_iZiequeZapper, 30f);
 
             // Attack over it picks it up instead of attacking.
-            Place(p1, 30f);
+            Game.Place(p1, 30f);
             Game.Frames(10);
             Game.Press("P1 Attack");
             Assert.Equal(p1.m_THeldItemPosition, zapper.transform.parent);
@@ -114,8 +105,8 @@ namespace ElemensionalRift.Tests
             Assert.Equal(0f, p1.m_fHealth);
 
             // Picked up again, Attack throws it into Kaizen, who is hurt.
-            Place(p1, zapper.transform.position.x);
-            Place(p2, zapper.transform.position.x + 2.5f);
+            Game.Place(p1, zapper.transform.position.x);
+            Game.Place(p2, zapper.transform.position.x + 2.5f);
             Game.Frames(10);
             Game.Press("P1 Attack");
             Assert.Equal(p1.m_THeldItemPosition, zapper.transform.parent);
@@ -123,7 +114,7 @@ namespace ElemensionalRift.Tests
             Assert.Null(zapper.transform.parent);
             FramesUntil(() => p2.m_fHealth > 0f, 60);
             Assert.Equal(eCharacterState.ePSInjured, p2.m_PlayState);
-            Assert.DoesNotContain(Debug.History, l => l.StartsWith("Exception"));
+            Game.AssertNoExceptions();
         }
 
         [Fact]
@@ -131,11 +122,11 @@ namespace ElemensionalRift.Tests
         {
             Game.Start("Gameplay");
             Game.Frames(10);
-            CharacterBase p1 = Fighter(0), p2 = Fighter(1);
-            Place(p1, 26f);
-            Place(p2, 32f);
+            CharacterBase p1 = Game.Fighter(0), p2 = Game.Fighter(1);
+            Game.Place(p1, 26f);
+            Game.Place(p2, 32f);
             ItemBase mask = Drop(c_iMysticMask, 30f);
-            Place(p1, 30f);
+            Game.Place(p1, 30f);
             Game.Frames(10);
             Game.Press("P1 Attack");
             Game.Press("P1 Attack");
@@ -155,7 +146,7 @@ namespace ElemensionalRift.Tests
             Assert.InRange(worn, 900, 915);
             Assert.DoesNotContain(mask.gameObject, Game.Find<ItemManager>().GetItemList());
             FramesUntil(() => !Playing(p2.m_PEMystify), 300);
-            Assert.DoesNotContain(Debug.History, l => l.StartsWith("Exception"));
+            Game.AssertNoExceptions();
         }
 
         [Fact]
@@ -163,12 +154,12 @@ namespace ElemensionalRift.Tests
         {
             Game.Start("Gameplay");
             Game.Frames(10);
-            CharacterBase p1 = Fighter(0), p2 = Fighter(1);
+            CharacterBase p1 = Game.Fighter(0), p2 = Game.Fighter(1);
             // On the long roof piece, whose ends bound the towers.
-            Place(p1, -6f, c_fRoofTop);
-            Place(p2, 6f, c_fRoofTop);
+            Game.Place(p1, -6f, c_fRoofTop + 0.375f);
+            Game.Place(p2, 6f, c_fRoofTop + 0.375f);
             ItemZiequeZapper zapper = (ItemZiequeZapper)Drop(c_iZiequeZapper, -4f, c_fRoofTop);
-            Place(p1, -4f, c_fRoofTop);
+            Game.Place(p1, -4f, c_fRoofTop + 0.375f);
             Game.Frames(10);
             Game.Press("P1 Attack");
             Game.Press("P1 Attack");
@@ -200,7 +191,7 @@ namespace ElemensionalRift.Tests
             Assert.InRange(Time.frameCount - planted, 1080, 1225);
             Assert.False(left);
             Assert.DoesNotContain(zapper.gameObject, Game.Find<ItemManager>().GetItemList());
-            Assert.DoesNotContain(Debug.History, l => l.StartsWith("Exception"));
+            Game.AssertNoExceptions();
         }
 
         [Fact]
@@ -212,12 +203,12 @@ namespace ElemensionalRift.Tests
             slots.setActiveStatus(0, true); slots.setCharacter(0, eCMChar.eCMCKaizen); slots.setInput(0, eCMInput.eCMIPlayer);
             slots.setActiveStatus(1, true); slots.setCharacter(1, eCMChar.eCMCDrake); slots.setInput(1, eCMInput.eCMIAI);
             Game.Frames(10);
-            CharacterBase ai = Fighter(1);
-            Place(Fighter(0), -20f);
-            Place(ai, 25f);
+            CharacterBase ai = Game.Fighter(1);
+            Game.Place(Game.Fighter(0), -20f);
+            Game.Place(ai, 25f);
             ItemBase mask = Drop(c_iMysticMask, 30f);
             // Back where it was, should it have gone for the fight or the item meanwhile.
-            Place(ai, 25f);
+            Game.Place(ai, 25f);
 
             // Alpha8 sends an idle AI for the most valuable item, which it walks to and picks up.
             FramesUntil(() => ai.m_AIMode == AI.eAISubMode.eAISM_M_Idle, 300);
@@ -251,9 +242,9 @@ namespace ElemensionalRift.Tests
         {
             Game.Start("Gameplay");
             Game.Frames(10);
-            CharacterBase p1 = Fighter(0);
-            Place(Fighter(1), -20f);
-            Place(p1, 32.5f);
+            CharacterBase p1 = Game.Fighter(0);
+            Game.Place(Game.Fighter(1), -20f);
+            Game.Place(p1, 32.5f);
             ItemManager manager = Game.Find<ItemManager>();
             GameObject prep = (GameObject)Object.Instantiate(manager.m_ItemArray[c_iMysticMask], new Vector3(32.5f, 3f, 0f), Quaternion.identity);
             prep.GetComponent<ItemPrep>().ReceiveItemManager(manager.gameObject);
@@ -266,7 +257,7 @@ namespace ElemensionalRift.Tests
             // Landed, it is picked up; thrown with no one ahead, it breaks where it comes down, and the thrower is unhurt.
             FramesUntil(() => manager.GetItemList().Count == 1 && manager.GetItemList()[0].GetComponent<ItemBase>().IsReadyToPickUp(), 200);
             ItemBase mask = manager.GetItemList()[0].GetComponent<ItemBase>();
-            Place(p1, 32.5f);
+            Game.Place(p1, 32.5f);
             Game.Frames(10);
             Game.Press("P1 Attack");
             Assert.Equal(p1.m_THeldItemPosition, mask.transform.parent);

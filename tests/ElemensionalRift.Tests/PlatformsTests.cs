@@ -13,16 +13,6 @@ namespace ElemensionalRift.Tests
 {
     public class PlatformsTests
     {
-        // Started at Gameplay: Drake in slot 1, Kaizen in slot 2.
-        static CharacterBase Fighter(int a_iSlot) { return Game.Find<CharacterManager>().getCharacterArray(a_iSlot).GetComponent<CharacterBase>(); }
-
-        // Sets a fighter down at rest, in the air or just above a surface.
-        static void Place(CharacterBase a_Fighter, float a_fX, float a_fY)
-        {
-            a_Fighter.transform.position = new Vector3(a_fX, a_fY, 0f);
-            a_Fighter.GetComponent<Rigidbody2D>().velocity = Vector2.zero;
-        }
-
         // Runs frames until the fighter falls, then until it lands.
         static void WaitForFall(CharacterBase a_Fighter)
         {
@@ -37,13 +27,12 @@ namespace ElemensionalRift.Tests
         }
 
         static int Splinters() { return Engine.Live<SplinterFragment>().Count(); }
-        static void AssertNoExceptions() { Assert.DoesNotContain(Debug.History, l => l.StartsWith("Exception")); }
 
         // Drake drops in from the left of the breakable platform with the stick held right and lands on it at speed.
         static void BreakWithDrake()
         {
             PlatformBreakable platform = Game.Find<PlatformBreakable>();
-            Place(Fighter(0), -23f, 8f);
+            Game.Place(Game.Fighter(0), -23f, 8f);
             Input.SetAxis("P1 Horizontal", 1f);
             for (int i = 0; i < 60 && platform; i++) Game.Frames(1);
             Assert.False(platform);
@@ -82,7 +71,7 @@ namespace ElemensionalRift.Tests
             Assert.All(fragments, f => Assert.False(f));
             Assert.Equal(manager.transform.position, next.transform.position);
             Assert.Equal(3, next.transform.childCount);
-            AssertNoExceptions();
+            Game.AssertNoExceptions();
         }
 
         [Fact]
@@ -92,8 +81,8 @@ namespace ElemensionalRift.Tests
             PlatformMoving platform = Game.Find<PlatformMoving>();
             Vector2 start = platform.transform.position;
             Game.Frames(10);
-            CharacterBase drake = Fighter(0);
-            Place(drake, start.x, 5.5f);
+            CharacterBase drake = Game.Fighter(0);
+            Game.Place(drake, start.x, 5.5f);
             Game.Frames(10);
             float onTop = drake.transform.position.x - platform.transform.position.x;
 
@@ -118,8 +107,8 @@ namespace ElemensionalRift.Tests
             Game.Frames(10);
             PlatformWeight cloud = Game.Find<PlatformWeight>();
             Vector3 at = cloud.transform.position;
-            Place(Fighter(0), at.x - 0.5f, 5.5f);
-            Place(Fighter(1), at.x + 0.5f, 5.5f);
+            Game.Place(Game.Fighter(0), at.x - 0.5f, 5.5f);
+            Game.Place(Game.Fighter(1), at.x + 0.5f, 5.5f);
 
             // Two fighters of mass 50 against a recovery of 10 a second: 1.5 a frame. Three quarters of 500 after 250
             // frames, all of it after 334.
@@ -135,14 +124,14 @@ namespace ElemensionalRift.Tests
             Game.Frames(10);
             Assert.False(cloud);
             Game.Frames(10);
-            Assert.True(Fighter(0).transform.position.y < at.y);
+            Assert.True(Game.Fighter(0).transform.position.y < at.y);
 
             // A second later the manager puts up a new, solid cloud.
             Game.Frames(60);
             PlatformWeight next = Game.Find<PlatformWeight>();
             Assert.Equal(at, next.transform.position);
             Assert.Equal(Color.white, next.GetComponent<SpriteRenderer>().color);
-            AssertNoExceptions();
+            Game.AssertNoExceptions();
         }
 
         [Fact]
@@ -150,11 +139,11 @@ namespace ElemensionalRift.Tests
         {
             Game.Start("Gameplay");
             Game.Frames(60);
-            CharacterBase drake = Fighter(0), kaizen = Fighter(1);
+            CharacterBase drake = Game.Fighter(0), kaizen = Game.Fighter(1);
 
             // On the Landscape, landing and walking both play its step.
             AudioSource ground = GameObject.Find("Honden Ground").GetComponent<AudioSource>();
-            Place(drake, 30f, 4f);
+            Game.Place(drake, 30f, 4f);
             WaitForLanding(drake);
             Assert.True(ground.isPlaying);
             Assert.Equal("Honden Step", ground.clip.name);
@@ -166,7 +155,7 @@ namespace ElemensionalRift.Tests
             // A soft landing on the breakable platform plays its step and leaves it whole; so does walking on it.
             PlatformBreakable breakable = Game.Find<PlatformBreakable>();
             AudioSource platform = breakable.GetComponent<AudioSource>();
-            Place(drake, breakable.transform.position.x - 0.5f, 6.5f);
+            Game.Place(drake, breakable.transform.position.x - 0.5f, 6.5f);
             WaitForLanding(drake);
             Assert.True(platform.isPlaying);
             Assert.Equal("Breakable Platform Step", platform.clip.name);
@@ -178,11 +167,11 @@ namespace ElemensionalRift.Tests
 
             // Landing on the weight cloud plays its landing clip.
             AudioSource cloud = Game.Find<PlatformWeight>().GetComponent<AudioSource>();
-            Place(kaizen, cloud.transform.position.x, 6.5f);
+            Game.Place(kaizen, cloud.transform.position.x, 6.5f);
             WaitForLanding(kaizen);
             Assert.True(cloud.isPlaying);
             Assert.Equal("Weight Cloud Landing", cloud.clip.name);
-            AssertNoExceptions();
+            Game.AssertNoExceptions();
         }
 
         [Fact]
@@ -195,19 +184,19 @@ namespace ElemensionalRift.Tests
             BreakWithDrake();
             Input.SetAxis("P1 Horizontal", 0f);
             Game.Frames(40);
-            Place(Fighter(0), -30f, 2.5f);
+            Game.Place(Game.Fighter(0), -30f, 2.5f);
 
             // Kaizen drops onto the resting fragment moving sideways: mass 50 times his speed is the impact. Under 100
             // nothing happens, from 100 one splinter, from 150 one for each 150 begun.
             AudioSource sound = fragment.GetComponent<AudioSource>();
-            CharacterBase kaizen = Fighter(1);
+            CharacterBase kaizen = Game.Fighter(1);
             float[] speeds = { 1.5f, 2.5f, 7f };
             int[] thrown = { 0, 1, 3 };
             for (int i = 0; i < speeds.Length; i++)
             {
                 sound.Stop();
                 int before = Splinters();
-                Place(kaizen, fragment.transform.position.x - speeds[i] * 0.25f, 4.5f);
+                Game.Place(kaizen, fragment.transform.position.x - speeds[i] * 0.25f, 4.5f);
                 WaitForFall(kaizen);
                 kaizen.GetComponent<Rigidbody2D>().velocity = new Vector2(speeds[i], 0f);
                 WaitForLanding(kaizen);
@@ -216,7 +205,7 @@ namespace ElemensionalRift.Tests
             }
             // A fragment at rest does not make the fighter flinch.
             Assert.NotEqual(eCharacterState.ePSInjured, kaizen.m_PlayState);
-            AssertNoExceptions();
+            Game.AssertNoExceptions();
         }
 
         [Fact]
@@ -228,18 +217,18 @@ namespace ElemensionalRift.Tests
             PlatformWeight cloud = ((GameObject)Object.Instantiate(prefab, new Vector3(30f, 4.75f, 0f), Quaternion.identity)).GetComponent<PlatformWeight>();
             cloud.m_fWeightValueLimit = 50f;
             SpriteRenderer sprite = cloud.GetComponent<SpriteRenderer>();
-            CharacterBase drake = Fighter(0);
+            CharacterBase drake = Game.Fighter(0);
 
             // Alone, Drake adds 50/60 a frame less the recovery of 10/60: past three quarters after 57 frames.
-            Place(drake, 30f, 5.5f);
+            Game.Place(drake, 30f, 5.5f);
             Game.Frames(70);
             Assert.Equal(0.5f, sprite.color.a);
             // Off it, the cloud recovers and turns solid again.
-            Place(drake, 20f, 2.5f);
+            Game.Place(drake, 20f, 2.5f);
             Game.Frames(80);
             Assert.Equal(Color.white, sprite.color);
 
-            Place(drake, 30f, 5.5f);
+            Game.Place(drake, 30f, 5.5f);
             for (int i = 0; i < 90 && cloud; i++) Game.Frames(1);
             Assert.False(cloud);
             Assert.True(Game.Logged("This platform has lost connection with the platform manager."));

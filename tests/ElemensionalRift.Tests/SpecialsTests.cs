@@ -14,16 +14,7 @@ namespace ElemensionalRift.Tests
         const int c_iAilmentSeed = 62;
         const int c_iNoAilmentSeed = 0;
 
-        // Started at Gameplay, Drake is P1 in slot 0 and Kaizen P2 in slot 1; both start facing right.
-        static CharacterBase Fighter(int a_iSlot) { return Game.Find<CharacterManager>().getCharacterArray(a_iSlot).GetComponent<CharacterBase>(); }
         static string Player(CharacterBase a_Fighter) { return "P" + a_Fighter.m_iInputID; }
-
-        // Sets a fighter down on the ground at rest (x = 30 has no roof above).
-        static void Place(CharacterBase a_Fighter, float a_fX)
-        {
-            a_Fighter.transform.position = new Vector3(a_fX, 2.375f, 0f);
-            a_Fighter.GetComponent<Rigidbody2D>().velocity = Vector2.zero;
-        }
 
         // A fresh fight whose gauges have regenerated past one special's cost (10) in 5 seconds, with the attacker at
         // x = 30 and the other fighter where this attack reaches it.
@@ -31,10 +22,10 @@ namespace ElemensionalRift.Tests
         {
             Game.Start("Gameplay");
             Game.Frames(300);
-            CharacterBase attacker = Fighter(a_iAttackerSlot);
-            a_Victim = Fighter(1 - a_iAttackerSlot);
-            Place(attacker, 30f);
-            Place(a_Victim, 30f + Reach(attacker is Kaizen, a_Attack));
+            CharacterBase attacker = Game.Fighter(a_iAttackerSlot);
+            a_Victim = Game.Fighter(1 - a_iAttackerSlot);
+            Game.Place(attacker, 30f);
+            Game.Place(a_Victim, 30f + Reach(attacker is Kaizen, a_Attack));
             Game.Frames(20);
             return attacker;
         }
@@ -100,8 +91,6 @@ namespace ElemensionalRift.Tests
         }
         static float Gauge(CharacterBase a_Fighter) { return GaugeFill(a_Fighter).rect.height / 64f; }
 
-        static bool NoExceptions() { return !Debug.History.Any(l => l.StartsWith("Exception")); }
-
         [Fact]
         public void KaizenSpecialsHitDrakeAndEnd()
         {
@@ -118,7 +107,7 @@ namespace ElemensionalRift.Tests
             Assert.True(gust.GetComponent<Animator>().GetBool("Impact"));
             Game.Frames(13);
             Assert.False(gust);
-            Assert.True(NoExceptions());
+            Game.AssertNoExceptions();
 
             // The funnel rises in front of him: power 16.5, pulling Drake in; it shrinks from its 80th frame, gone at 96.
             kaizen = Ready(1, eCharacterState.ePSDuckSpecial, out drake);
@@ -132,7 +121,7 @@ namespace ElemensionalRift.Tests
             Assert.True(funnel.transform.localScale.y < 1f);
             Game.Frames(15);
             Assert.False(funnel);
-            Assert.True(NoExceptions());
+            Game.AssertNoExceptions();
 
             // The jumping gust flies down ahead of him and disperses on Drake like the standing one; power 5 to 33.
             kaizen = Ready(1, eCharacterState.ePSJumpSpecial, out drake);
@@ -142,7 +131,7 @@ namespace ElemensionalRift.Tests
             Assert.Equal(Vector2.zero, gust.GetComponent<Rigidbody2D>().velocity);
             Game.Frames(14);
             Assert.False(gust);
-            Assert.True(NoExceptions());
+            Game.AssertNoExceptions();
 
             // The up special lifts him in a whirl with its sound: his own hit box (power 17) strikes Drake beside him,
             // and the gusts drawn around him each fade within 12 frames.
@@ -155,7 +144,7 @@ namespace ElemensionalRift.Tests
             Assert.True(kaizen.transform.position.y > 4f);
             Game.Frames(25);
             Assert.Null(Spawned("Kaizen Up Special"));
-            Assert.True(NoExceptions());
+            Game.AssertNoExceptions();
         }
 
         [Fact]
@@ -172,7 +161,7 @@ namespace ElemensionalRift.Tests
             Assert.False(shield);
             Assert.Equal(0f, kaizen.m_fHealth);
             Assert.Equal(eCharacterState.ePSIdle, kaizen.m_PlayState);
-            Assert.True(NoExceptions());
+            Game.AssertNoExceptions();
 
             // The trap he digs catches Kaizen standing on it: no damage (power 0) but a long stun; it bursts into two
             // sprays that fly apart and are gone after 74 frames.
@@ -188,7 +177,7 @@ namespace ElemensionalRift.Tests
             Game.Frames(60);
             Assert.False(spray1);
             Assert.False(spray2);
-            Assert.True(NoExceptions());
+            Game.AssertNoExceptions();
 
             // The beam, after its flare, shoots forward and grows long: power 5; it is gone after 49 frames.
             drake = Ready(0, eCharacterState.ePSUpSpecial, out kaizen);
@@ -199,7 +188,7 @@ namespace ElemensionalRift.Tests
             GameObject beam = Spawned("Drake Up Special");
             Game.Frames(49);
             Assert.False(beam);
-            Assert.True(NoExceptions());
+            Game.AssertNoExceptions();
 
             // The shot he spits down from the air (his attack stat against Kaizen's elemental defence): power 5; it
             // stops reddened where it hits and is gone 10 frames later. Its poison roll fails here: the hit alone.
@@ -211,7 +200,7 @@ namespace ElemensionalRift.Tests
             Assert.Equal(new Color(1f, 0.25f, 0.25f, 1f), shot.GetComponent<SpriteRenderer>().color);
             Game.Frames(11);
             Assert.False(shot);
-            Assert.True(NoExceptions());
+            Game.AssertNoExceptions();
         }
 
         [Fact]
@@ -221,7 +210,7 @@ namespace ElemensionalRift.Tests
             CharacterBase drake = Ready(0, eCharacterState.ePSStandSpecial, out kaizen);
             // Kaizen turns to face Drake from 4 away and blows a gust; Drake raises his shield as it comes.
             Game.Hold("P2 Horizontal", -1f, 1);
-            Place(kaizen, 34f);
+            Game.Place(kaizen, 34f);
             Game.Frames(20);
             Fire(kaizen, eCharacterState.ePSStandSpecial);
             Game.Frames(2);
@@ -235,7 +224,7 @@ namespace ElemensionalRift.Tests
             Assert.Null(Spawned("Kaizen Stand Special"));
             Assert.Equal(0f, drake.m_fHealth);
             Assert.Equal(before + (12f - 10f) / 90f, Gauge(drake), 4);
-            Assert.True(NoExceptions());
+            Game.AssertNoExceptions();
         }
 
         [Fact]
@@ -243,7 +232,7 @@ namespace ElemensionalRift.Tests
         {
             Game.Start("Gameplay");
             Game.Frames(150);
-            CharacterBase kaizen = Fighter(1);
+            CharacterBase kaizen = Game.Fighter(1);
             float gauge = Gauge(kaizen);
             Assert.InRange(gauge, 0.01f, 10f / 135f);
 
@@ -280,7 +269,7 @@ namespace ElemensionalRift.Tests
         static float Effect(CharacterBase a_Fighter, eAilment a_Ailment)
         {
             WaitUntilIdle(a_Fighter);
-            Place(a_Fighter, 30f);
+            Game.Place(a_Fighter, 30f);
             Game.Frames(5);
             string player = Player(a_Fighter);
             float start;
@@ -341,7 +330,7 @@ namespace ElemensionalRift.Tests
             float after = Effect(victim, a_Ailment);
             if (a_Ailment == eAilment.eAilPoison) Assert.Equal(60 * 0.07f, during - after, 2);
             else if (a_fEffectRatio > 0f) Assert.InRange(during / after, a_fEffectRatio - 0.02f, a_fEffectRatio + 0.02f);
-            Assert.True(NoExceptions());
+            Game.AssertNoExceptions();
         }
 
         [Fact]
