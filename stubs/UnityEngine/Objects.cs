@@ -81,10 +81,6 @@ namespace UnityEngine
             m_Components.Add(m_Transform);
             Engine.Register(this);
         }
-        public GameObject(string a_Name, params Type[] a_Components) : this(a_Name)
-        {
-            foreach (Type t in a_Components) AddComponent(t);
-        }
 
         public Transform transform { get { return m_Transform; } }
         public GameObject gameObject { get { return this; } }
@@ -115,28 +111,9 @@ namespace UnityEngine
             foreach (Component c in m_Components) if (a_Type.IsInstanceOfType(c) && !c.m_Destroyed) return c;
             return null;
         }
-        public Component GetComponent(string a_Type)
-        {
-            foreach (Component c in m_Components) if (c.GetType().Name == a_Type && !c.m_Destroyed) return c;
-            return null;
-        }
-        public T[] GetComponents<T>() { return m_Components.Where(c => c is T && !c.m_Destroyed).Cast<T>().ToArray(); }
-        public T GetComponentInChildren<T>()
-        {
-            T own = GetComponent<T>();
-            if (own != null) return own;
-            foreach (Transform child in m_Transform.m_Children)
-            {
-                T found = child.gameObject.GetComponentInChildren<T>();
-                if (found != null) return found;
-            }
-            return default(T);
-        }
         internal IEnumerable<Component> Components { get { return m_Components; } }
 
         public static GameObject Find(string a_Name) { return Engine.SceneObjects().FirstOrDefault(g => g.name == a_Name && g.activeInHierarchy); }
-        public static GameObject FindWithTag(string a_Tag) { return Engine.SceneObjects().FirstOrDefault(g => g.tag == a_Tag && g.activeInHierarchy); }
-        public static GameObject[] FindGameObjectsWithTag(string a_Tag) { return Engine.SceneObjects().Where(g => g.tag == a_Tag && g.activeInHierarchy).ToArray(); }
     }
 
     public class Component : Object
@@ -150,21 +127,11 @@ namespace UnityEngine
         public bool CompareTag(string a_Tag) { return m_GameObject.tag == a_Tag; }
         public T GetComponent<T>() { return m_GameObject.GetComponent<T>(); }
         public Component GetComponent(Type a_Type) { return m_GameObject.GetComponent(a_Type); }
-        public Component GetComponent(string a_Type) { return m_GameObject.GetComponent(a_Type); }
-        public T[] GetComponents<T>() { return m_GameObject.GetComponents<T>(); }
-        public T GetComponentInChildren<T>() { return m_GameObject.GetComponentInChildren<T>(); }
-        // Unity 4's shortcut properties, still compiled by Unity 5.
-        public Rigidbody2D rigidbody2D { get { return GetComponent<Rigidbody2D>(); } }
-        public Collider2D collider2D { get { return GetComponent<Collider2D>(); } }
-        public Renderer renderer { get { return GetComponent<Renderer>(); } }
-        public AudioSource audio { get { return GetComponent<AudioSource>(); } }
-        public Camera camera { get { return GetComponent<Camera>(); } }
     }
 
     public class Behaviour : Component
     {
         public bool enabled = true;
-        public bool isActiveAndEnabled { get { return enabled && gameObject.activeInHierarchy; } }
     }
 
     public class Coroutine
@@ -187,8 +154,6 @@ namespace UnityEngine
         internal bool m_Started;
         internal bool m_Awoken;
         public Coroutine StartCoroutine(IEnumerator a_Routine) { return Engine.StartCoroutine(this, a_Routine); }
-        public void StopAllCoroutines() { Engine.StopCoroutines(this); }
-        public static void print(object a_Message) { Debug.Log(a_Message); }
     }
 
     public enum Space { World, Self }
@@ -204,7 +169,6 @@ namespace UnityEngine
         public Vector3 localPosition { get { return m_LocalPosition; } set { m_LocalPosition = value; } }
         public Quaternion localRotation { get { return m_LocalRotation; } set { m_LocalRotation = value; } }
         public Vector3 localScale { get { return m_LocalScale; } set { m_LocalScale = value; } }
-        public Vector3 localEulerAngles { get { return m_LocalRotation.eulerAngles; } set { m_LocalRotation = Quaternion.Euler(value); } }
 
         public Transform parent
         {
@@ -235,7 +199,6 @@ namespace UnityEngine
 
         public Transform root { get { Transform t = this; while (t.m_Parent != null) t = t.m_Parent; return t; } }
         public int childCount { get { return m_Children.Count; } }
-        public Transform GetChild(int i) { return m_Children[i]; }
         public IEnumerator GetEnumerator() { return m_Children.ToList().GetEnumerator(); }
         public Transform Find(string a_Name) { return m_Children.FirstOrDefault(c => c.name == a_Name); }
 
@@ -269,13 +232,11 @@ namespace UnityEngine
             Vector3 v = m_LocalRotation.Inverse() * (local - m_LocalPosition);
             return new Vector3(Div(v.x, m_LocalScale.x), Div(v.y, m_LocalScale.y), Div(v.z, m_LocalScale.z));
         }
-        public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
 
         public Vector3 right { get { return rotation * Vector3.right; } }
         public Vector3 up { get { return rotation * Vector3.up; } }
         public Vector3 forward { get { return rotation * Vector3.forward; } }
 
-        public void Translate(Vector3 d) { position = position + rotation * d; }
         public void Rotate(Vector3 a_Euler) { Rotate(a_Euler, Space.Self); }
         public void Rotate(Vector3 a_Euler, Space a_Space)
         {
@@ -309,7 +270,6 @@ namespace UnityEngine
         public static event Action<string> SceneLoaded;
 
         public static void RegisterScene(string a_Name, Action a_Builder) { s_Scenes[a_Name] = a_Builder; }
-        public static bool HasScene(string a_Name) { return s_Scenes.ContainsKey(a_Name); }
 
         // Clears everything, for a fresh run (tests).
         public static void Reset()
@@ -458,10 +418,6 @@ namespace UnityEngine
             s_Coroutines.Add(co);
             Advance(co);
             return co;
-        }
-        internal static void StopCoroutines(MonoBehaviour a_Owner)
-        {
-            foreach (Coroutine co in s_Coroutines.Where(c => c.m_Owner == a_Owner)) co.m_Done = true;
         }
         static void RunCoroutines()
         {

@@ -110,8 +110,6 @@ namespace UnityEngine
             else m_Torque += a_fTorque;
         }
         public void Sleep() { m_Sleeping = true; velocity = Vector2.zero; angularVelocity = 0f; }
-        public void WakeUp() { m_Sleeping = false; }
-        public bool IsSleeping() { return m_Sleeping; }
 
         internal void Integrate(float dt)
         {
@@ -135,7 +133,6 @@ namespace UnityEngine
     public class Collision2D
     {
         public Collider2D collider;
-        public Collider2D otherCollider;
         public Rigidbody2D rigidbody;
         public Vector2 relativeVelocity;
         public GameObject gameObject { get { return rigidbody != null ? rigidbody.gameObject : collider.gameObject; } }
@@ -148,7 +145,6 @@ namespace UnityEngine
         public Vector2 point;
         public Vector2 normal;
         public float distance;
-        public float fraction;
         public Transform transform { get { return collider != null ? collider.transform : null; } }
         public Rigidbody2D rigidbody { get { return collider != null ? collider.attachedRigidbody : null; } }
         public static implicit operator bool(RaycastHit2D h) { return h.collider != null; }
@@ -243,7 +239,7 @@ namespace UnityEngine
                 }
                 if (!hit || tmin > bestT) continue;
                 if (best.collider != null && tmin >= best.distance) continue;
-                best = new RaycastHit2D { collider = c, point = a_Origin + d * tmin, normal = normal, distance = tmin, fraction = float.IsInfinity(a_fDistance) ? 0 : tmin / a_fDistance };
+                best = new RaycastHit2D { collider = c, point = a_Origin + d * tmin, normal = normal, distance = tmin };
                 bestT = tmin;
             }
             return best;
@@ -340,7 +336,7 @@ namespace UnityEngine
         static void SendCollision(Collider2D a_Self, Collider2D a_Other, Rigidbody2D a_OtherBody, Vector2 a_RelVel, string a_Msg)
         {
             if (!a_Self.Live) return;
-            Collision2D col = new Collision2D { collider = a_Other, otherCollider = a_Self, rigidbody = a_OtherBody, relativeVelocity = a_RelVel };
+            Collision2D col = new Collision2D { collider = a_Other, rigidbody = a_OtherBody, relativeVelocity = a_RelVel };
             Engine.SendMessage(a_Self.gameObject, a_Msg, col);
             Rigidbody2D own = a_Self.attachedRigidbody;
             if (own != null && own.gameObject != a_Self.gameObject) Engine.SendMessage(own.gameObject, a_Msg, col);

@@ -15,7 +15,6 @@ namespace UnityEngine
     {
         public static float deltaTime { get { return fixedDeltaTime; } }
         public static float fixedDeltaTime = 1f / 60f;
-        public static float timeScale = 1f;
         public static int frameCount { get; private set; }
         public static float time { get; private set; }
         public static float timeSinceLevelLoad { get { return time - s_fLevelStart; } }
@@ -38,28 +37,23 @@ namespace UnityEngine
         static readonly Dictionary<string, float> s_Axes = new Dictionary<string, float>();
         static readonly HashSet<string> s_Held = new HashSet<string>();
         static readonly HashSet<string> s_Down = new HashSet<string>();
-        static readonly HashSet<string> s_Up = new HashSet<string>();
 
-        internal static void Reset() { s_Axes.Clear(); s_Held.Clear(); s_Down.Clear(); s_Up.Clear(); }
-        internal static void EndFrame() { s_Down.Clear(); s_Up.Clear(); }
+        internal static void Reset() { s_Axes.Clear(); s_Held.Clear(); s_Down.Clear(); }
+        internal static void EndFrame() { s_Down.Clear(); }
 
         public static void SetButton(string a_Name, bool a_bHeld)
         {
             if (a_bHeld && !s_Held.Contains(a_Name)) { s_Held.Add(a_Name); s_Down.Add(a_Name); }
-            else if (!a_bHeld && s_Held.Remove(a_Name)) s_Up.Add(a_Name);
+            else if (!a_bHeld) s_Held.Remove(a_Name);
         }
         public static void SetKey(KeyCode a_Key, bool a_bHeld) { SetButton("key:" + a_Key, a_bHeld); }
         public static void SetAxis(string a_Name, float a_fValue) { s_Axes[a_Name] = a_fValue; }
 
         public static float GetAxisRaw(string a_Name) { float v; return s_Axes.TryGetValue(a_Name, out v) ? v : 0f; }
-        public static float GetAxis(string a_Name) { return GetAxisRaw(a_Name); }
         public static bool GetButton(string a_Name) { return s_Held.Contains(a_Name); }
         public static bool GetButtonDown(string a_Name) { return s_Down.Contains(a_Name); }
-        public static bool GetButtonUp(string a_Name) { return s_Up.Contains(a_Name); }
-        public static bool GetKey(KeyCode a_Key) { return GetButton("key:" + a_Key); }
         public static bool GetKeyDown(KeyCode a_Key) { return GetButtonDown("key:" + a_Key); }
         public static bool anyKey { get { return s_Held.Count > 0; } }
-        public static bool anyKeyDown { get { return s_Down.Count > 0; } }
     }
 
     public static class Screen
@@ -73,7 +67,6 @@ namespace UnityEngine
         public static int targetFrameRate = -1;
         public static readonly List<string> OpenedURLs = new List<string>();
         public static event Action<string> URLOpened;
-        public static string loadedLevelName { get { return Engine.LoadedScene; } }
         internal static void Reset() { OpenedURLs.Clear(); }
 
         public static void LoadLevel(string a_Name) { Engine.s_PendingLoad = a_Name; }
@@ -94,7 +87,6 @@ namespace UnityEngine
     {
         public static readonly List<string> History = new List<string>();
         public static void Log(object a_Message) { Write(Convert.ToString(a_Message, CultureInfo.InvariantCulture)); }
-        public static void LogWarning(object a_Message) { Write("Warning: " + a_Message); }
         public static void LogError(object a_Message) { Write("Error: " + a_Message); }
         public static void LogException(Exception a_Exception) { Write("Exception: " + a_Exception); }
         static void Write(string a_Line)
@@ -136,7 +128,6 @@ namespace UnityEngine
         public static void DeleteAll() { Values.Clear(); Save(); }
         public static void SetInt(string a_Key, int a_Value) { Set(a_Key, a_Value.ToString(CultureInfo.InvariantCulture)); }
         public static void SetFloat(string a_Key, float a_Value) { Set(a_Key, a_Value.ToString("R", CultureInfo.InvariantCulture)); }
-        public static void SetString(string a_Key, string a_Value) { Set(a_Key, a_Value); }
         public static int GetInt(string a_Key, int a_Default = 0)
         {
             int v; string s;
@@ -147,7 +138,6 @@ namespace UnityEngine
             float v; string s;
             return Values.TryGetValue(a_Key, out s) && float.TryParse(s, NumberStyles.Float, CultureInfo.InvariantCulture, out v) ? v : a_Default;
         }
-        public static string GetString(string a_Key, string a_Default = "") { string s; return Values.TryGetValue(a_Key, out s) ? s : a_Default; }
     }
 
     public static class Resources
@@ -240,7 +230,6 @@ namespace UnityEngine
         public static void Box(Rect r, string text, GUIStyle style) { Record("Box", r, text, null); }
         public static void Box(Rect r, Texture image) { Record("Box", r, null, image); }
         public static void Box(Rect r, Texture image, GUIStyle style) { Record("Box", r, null, image); }
-        public static void DrawTexture(Rect r, Texture image) { Record("Texture", r, null, image); }
         public static void DrawTextureWithTexCoords(Rect r, Texture image, Rect texCoords) { Record("Texture", r, null, image); }
         public static bool Button(Rect r, string text) { return Button(r, text, null); }
         public static bool Button(Rect r, string text, GUIStyle style)
@@ -252,7 +241,6 @@ namespace UnityEngine
 
     public class Camera : Behaviour
     {
-        public bool orthographic = true;
         public float orthographicSize = 5f;
         public Color backgroundColor = new Color(0.19215687f, 0.3019608f, 0.4745098f, 0f);
         public float aspect { get { return (float)Screen.width / Screen.height; } }
@@ -276,11 +264,6 @@ namespace UnityEngine
             Vector3 v = WorldToViewportPoint(p);
             return new Vector3(v.x * Screen.width, v.y * Screen.height, v.z);
         }
-        public Vector3 ScreenToWorldPoint(Vector3 s)
-        {
-            Vector3 c = transform.position;
-            return new Vector3(c.x + (s.x / Screen.width - 0.5f) * 2f * orthographicSize * aspect, c.y + (s.y / Screen.height - 0.5f) * 2f * orthographicSize, c.z + s.z);
-        }
     }
 
     public class Texture : Object
@@ -302,8 +285,6 @@ namespace UnityEngine
         }
         public Color[] GetPixels() { return (Color[])m_Pixels.Clone(); }
         public void SetPixels(Color[] a_Colors) { Array.Copy(a_Colors, m_Pixels, Math.Min(a_Colors.Length, m_Pixels.Length)); }
-        public Color GetPixel(int x, int y) { return m_Pixels[y * width + x]; }
-        public void SetPixel(int x, int y, Color c) { m_Pixels[y * width + x] = c; }
         public void Apply() { }
 
         // No renderer draws here: the screen holds the camera's background colour.
@@ -393,7 +374,6 @@ namespace UnityEngine
             foreach (KeyValuePair<string, Vector2> kv in a_Source.m_Offsets) m_Offsets[kv.Key] = kv.Value;
         }
         public void SetTextureOffset(string a_Name, Vector2 a_Offset) { m_Offsets[a_Name] = a_Offset; }
-        public Vector2 GetTextureOffset(string a_Name) { Vector2 v; return m_Offsets.TryGetValue(a_Name, out v) ? v : Vector2.zero; }
     }
 
     public class Renderer : Component
@@ -423,15 +403,12 @@ namespace UnityEngine
     public class AudioSource : Behaviour
     {
         public AudioClip clip;
-        public float volume = 1f;
-        public float pitch = 1f;
         public bool loop;
         bool m_bPlaying;
         float m_fStarted;
         public bool isPlaying { get { return m_bPlaying && clip != null && (loop || Time.time - m_fStarted < clip.length); } }
         public void Play() { m_bPlaying = true; m_fStarted = Time.time; }
         public void Stop() { m_bPlaying = false; }
-        public void PlayOneShot(AudioClip a_Clip) { }
     }
 
     public class Animator : Behaviour
@@ -440,19 +417,15 @@ namespace UnityEngine
         public float speed = 1f;
         public void SetBool(string a_Name, bool v) { m_Params[a_Name] = v; }
         public void SetFloat(string a_Name, float v) { m_Params[a_Name] = v; }
-        public void SetInteger(string a_Name, int v) { m_Params[a_Name] = v; }
         public void SetTrigger(string a_Name) { m_Params[a_Name] = true; }
-        public void ResetTrigger(string a_Name) { m_Params.Remove(a_Name); }
         public bool GetBool(string a_Name) { object v; return m_Params.TryGetValue(a_Name, out v) && v is bool && (bool)v; }
         public float GetFloat(string a_Name) { object v; return m_Params.TryGetValue(a_Name, out v) && v is float ? (float)v : 0f; }
-        public int GetInteger(string a_Name) { object v; return m_Params.TryGetValue(a_Name, out v) && v is int ? (int)v : 0; }
         public void Play(string a_State) { m_Params["state:" + a_State] = true; }
     }
 
     public class ParticleSystem : Component
     {
         bool m_bPlaying;
-        public bool enableEmission = true;
         public bool isPlaying { get { return m_bPlaying; } }
         public void Play() { m_bPlaying = true; }
         public void Stop() { m_bPlaying = false; }
@@ -467,7 +440,6 @@ namespace UnityEngine
         public string text { get; private set; }
         public byte[] bytes { get; private set; }
         public string error { get; private set; }
-        public bool isDone { get { return true; } }
 
         public WWW(string a_URL)
         {
