@@ -1,5 +1,3 @@
-using BelneTra;
-using ERCharManager;
 using Items;
 using Items.ZiequeZapper;
 using ItemManagement;
@@ -17,9 +15,6 @@ namespace Scenes
         // ItemPrep's fragments start 100 units out in its own space: at this scale they close in from 2 units.
         const float c_fItemPrepScale = 0.02f;
 
-        // How far ahead of the held position a fighter lets go of an item, so that it leaves clear of his own collider.
-        const float c_fItemReleaseAhead = 0.3125f;
-
         static partial void BuildItems(ItemManager a_ItemManager)
         {
             a_ItemManager.m_ItemArray = new GameObject[] { ItemPrepPrefab("Mystic Mask Prep", MysticMaskPrefab()), ItemPrepPrefab("Zieque Zapper Prep", ZiequeZapperPrefab()) };
@@ -27,10 +22,6 @@ namespace Scenes
             a_ItemManager.m_v2StageXAxisSpawnRange = s_v2ItemSpawnXRange;
             a_ItemManager.m_v2StageYAxisSpawnRange = s_v2ItemSpawnYRange;
             a_ItemManager.m_LMGroundDetection = c_iGroundMask;
-
-            // The fighters throw and drop items from c_fItemReleaseAhead ahead of where they hold them.
-            foreach (GameObject fighter in Object.FindObjectOfType<CharacterManager>().pF_Character)
-                if (fighter != null) fighter.GetComponent<CharacterBase>().m_v2StandingItemTossLocalOffset = new Vector2(c_fItemReleaseAhead, 0f);
         }
 
         // What ItemManager drops: three fragments that close in, then the real item in their place.

@@ -52,10 +52,8 @@ namespace Scenes
             characters.tx_LargeCharGUI = SceneKit.Texture("Character Icons Large", 256, 128);
             characters.tx_SmallCharGUI = SceneKit.Texture("Character Icons Small", 64, 32);
 
-            // Items come with their own file; until then the manager drops nothing.
+            // Its items and spawn ranges come from GameplayScene.Items.
             ItemManager items = SceneKit.Make("Item Manager").AddComponent<ItemManager>();
-            items.m_ItemArray = new GameObject[0];
-            items.m_ItemStageAppearanceRating = new float[0];
             BuildItems(items);
 
             GameplayManager manager = SceneKit.Make("Gameplay Manager").AddComponent<GameplayManager>();
@@ -139,6 +137,8 @@ namespace Scenes
                 character.m_THitBoxDetection = SceneKit.Make("Hit Box Detection", p.transform).transform;
                 character.m_THeldItemPosition = SceneKit.Make("Held Item Position", p.transform, 0.375f, 0f).transform;
                 character.m_THeadEquipPosition = SceneKit.Make("Head Equip Position", p.transform, 0f, 0.5f).transform;
+                // Items leave this far ahead of where they are held, clear of the fighter's own collider.
+                character.m_v2StandingItemTossLocalOffset = new Vector2(0.3125f, 0f);
                 character.m_PEParalyze = AilmentParticles("Paralyze", p.transform);
                 character.m_PEBurn = AilmentParticles("Burn", p.transform);
                 character.m_PEMystify = AilmentParticles("Mystify", p.transform);
