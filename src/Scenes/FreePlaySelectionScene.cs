@@ -52,7 +52,7 @@ namespace Scenes
             // The sub-setting bar, its button and the two arrows, under the play mode.
             GameObject bar = SceneKit.Make("Sub Setting Bar", null, 0f, -7f, "Item Container", c_iButtonLayer);
             bar.AddComponent<SpriteRenderer>();
-            Box(bar, 3f, 0.5f);
+            Box(bar, 2.75f, 0.5f);
             CSUIBar csuiBar = bar.AddComponent<CSUIBar>();
             csuiBar.m_CharSelectManager = manager;
             csuiBar.m_fLeftExtreme = -1.375f;

@@ -117,12 +117,12 @@ namespace ElemensionalRift.Tests
             Game.AssertNoExceptions();
         }
 
-        [Fact]
-        public void ThrownMysticMaskSticksToTheVictimsHeadAndMystifiesHimUntilItBreaks()
+        // Drake picks up a mask and throws it at Kaizen; returns it once it sticks on Kaizen's head.
+        static ItemBase ThrowMask(out CharacterBase a_Victim)
         {
             Game.Start("Gameplay");
             Game.Frames(10);
-            CharacterBase p1 = Game.Fighter(0), p2 = Game.Fighter(1);
+            CharacterBase p1 = Game.Fighter(0), p2 = a_Victim = Game.Fighter(1);
             Game.Place(p1, 26f);
             Game.Place(p2, 32f);
             ItemBase mask = Drop(c_iMysticMask, 30f);
@@ -130,9 +130,17 @@ namespace ElemensionalRift.Tests
             Game.Frames(10);
             Game.Press("P1 Attack");
             Game.Press("P1 Attack");
+            FramesUntil(() => mask.transform.parent == p2.m_THeadEquipPosition, 60);
+            return mask;
+        }
+
+        [Fact]
+        public void ThrownMysticMaskSticksToTheVictimsHeadAndMystifiesHimUntilItBreaks()
+        {
+            CharacterBase p2;
+            ItemBase mask = ThrowMask(out p2);
 
             // It sticks on Kaizen's head and mystifies him; the ailment shows in his HUD.
-            FramesUntil(() => mask.transform.parent == p2.m_THeadEquipPosition, 60);
             Assert.Equal(p2.m_THeadEquipPosition.position, mask.transform.position);
             Assert.True(Playing(p2.m_PEMystify));
             Game.Frames(1);
@@ -146,6 +154,18 @@ namespace ElemensionalRift.Tests
             Assert.InRange(worn, 900, 915);
             Assert.DoesNotContain(mask.gameObject, Game.Find<ItemManager>().GetItemList());
             FramesUntil(() => !Playing(p2.m_PEMystify), 300);
+            Game.AssertNoExceptions();
+        }
+
+        [Fact]
+        public void KnockOutOfAMaskedFighterUnequipsTheMaskWhichBreaksAndLeavesTheList()
+        {
+            CharacterBase p2;
+            ItemBase mask = ThrowMask(out p2);
+            Game.Press(KeyCode.Alpha2);
+            Assert.Null(mask.transform.parent);
+            FramesUntil(() => !mask, 60);
+            Assert.DoesNotContain(Game.Find<ItemManager>().GetItemList(), g => !g);
             Game.AssertNoExceptions();
         }
 

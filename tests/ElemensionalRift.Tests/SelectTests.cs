@@ -107,7 +107,14 @@ namespace ElemensionalRift.Tests
             Move(1, 10f, -14f);
             Game.Press("P1 Attack");
             Assert.True(Game.Drawn("Lives: 50"));
-            Move(1, 2.4f, 0f);
+            // Pressed just past either end of the extents the scene gives it (+-1.375), the lives stay within 1..99.
+            foreach (float step in new[] { 1.4f, -2.8f })
+            {
+                Move(1, step, 0f);
+                Game.Press("P1 Attack");
+                Assert.InRange(int.Parse(Game.Texts()[0].Substring("Lives: ".Length)), 1, 99);
+            }
+            Move(1, 3.8f, 0f);
             Game.Press("P1 Attack");
             Assert.True(Game.Drawn("Lives: 51"));
 

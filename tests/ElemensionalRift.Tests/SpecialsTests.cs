@@ -179,14 +179,17 @@ namespace ElemensionalRift.Tests
             Assert.False(spray2);
             Game.AssertNoExceptions();
 
-            // The beam, after its flare, shoots forward and grows long: power 5; it is gone after 49 frames.
+            // The beam, after its flare, shoots forward and grows to 24 x 1 in 11 frames, then holds: power 5; it is
+            // gone after 49 frames.
             drake = Ready(0, eCharacterState.ePSUpSpecial, out kaizen);
             Fire(drake, eCharacterState.ePSUpSpecial);
             Assert.NotNull(Spawned("Drake Up Special Prep"));
             AssertDamage(WaitForHit(kaizen, 40), 5f, 72f, 118f, 0.2f);
             Assert.Null(Spawned("Drake Up Special Prep"));
             GameObject beam = Spawned("Drake Up Special");
-            Game.Frames(49);
+            Game.Frames(20);
+            Assert.Equal(new Vector3(24f, 1f, 1f), beam.transform.localScale);
+            Game.Frames(29);
             Assert.False(beam);
             Game.AssertNoExceptions();
 
@@ -326,9 +329,9 @@ namespace ElemensionalRift.Tests
             Game.Frames(1);
             Assert.False(GUI.Drawn.Any(c => c.texture != null && c.texture.name == "Ailments"));
 
-            // Slump, Burden and Mystify scale what they slow by the given ratio; Poison adds 0.07 health a frame.
+            // Slump, Burden and Mystify scale what they slow by the given ratio; Poison adds 0.07 health a second.
             float after = Effect(victim, a_Ailment);
-            if (a_Ailment == eAilment.eAilPoison) Assert.Equal(60 * 0.07f, during - after, 2);
+            if (a_Ailment == eAilment.eAilPoison) Assert.Equal(0.07f, during - after, 2);
             else if (a_fEffectRatio > 0f) Assert.InRange(during / after, a_fEffectRatio - 0.02f, a_fEffectRatio + 0.02f);
             Game.AssertNoExceptions();
         }

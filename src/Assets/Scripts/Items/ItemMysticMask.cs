@@ -362,6 +362,7 @@ public class ItemMysticMask : Items.ItemBase {
 
         transform.localRotation = Quaternion.identity;
         transform.localPosition = Vector3.zero;
+        transform.parent.parent.GetComponent<CharacterBase>().ReceiveHeadObject(gameObject);
 
         gameObject.GetComponent<SpriteRenderer>().sortingLayerName = "Character";
         gameObject.GetComponent<SpriteRenderer>().sortingOrder = 5;

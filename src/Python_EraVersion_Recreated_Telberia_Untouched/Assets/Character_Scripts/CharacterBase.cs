@@ -873,7 +873,7 @@ namespace BelneTra
                 }
             }
         }
-        protected bool ReceiveHeadObject(GameObject a_gOHeadPiece)
+        public bool ReceiveHeadObject(GameObject a_gOHeadPiece)
         {
             if (m_gOHeadWornItem == null)
             {
@@ -2275,7 +2275,7 @@ namespace BelneTra
                         AttemptApplyAilment(ProjectileBase.eAilment.eAilNA);
                     break;
                 case ProjectileBase.eAilment.eAilPoison:
-                    m_fHealth += c_fAilmentPoisonResidualDamagePerSec;
+                    m_fHealth += c_fAilmentPoisonResidualDamagePerSec * Time.deltaTime;
                     if (m_fCurrentFrame >= m_fAilmentBeginTick + c_fAilmentPoisonLength)
                         AttemptApplyAilment(ProjectileBase.eAilment.eAilNA);
                     break;

@@ -69,7 +69,7 @@ namespace ProjectileBase.Drake
 
 		void GrowthManager()
 		{
-			if(m_iCurrentFrame <= c_iLifeSpanFrames) {
+			if(m_iCurrentFrame <= c_fGrowthFrames) {
 				transform.localScale = new Vector3((c_fMaxXScale-c_fStartingXScale) * (m_iCurrentFrame/c_fGrowthFrames) + c_fStartingXScale,
 				                                   (c_fMaxYScale-c_fStartingYScale) * (m_iCurrentFrame/c_fGrowthFrames) + c_fStartingYScale, 1);
 			} else {
