@@ -6,7 +6,7 @@ public class CastPanel : MonoBehaviour
 {	
 	private eCMChar 	m_Char;
 	
-	private void Start()
+	private void Awake()
 	{
 		m_Char = eCMChar.eCMCNull;
 	}

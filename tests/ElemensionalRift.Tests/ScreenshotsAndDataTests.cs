@@ -48,6 +48,17 @@ namespace ElemensionalRift.Tests
         }
 
         [Fact]
+        public void WithNoBackgroundF5StillWritesAScreenshot()
+        {
+            Game.Start("Gameplay");
+            Game.Frames(1);
+            Game.Find<GameplayCamera>().m_pFBackground = null;
+            Game.Press(KeyCode.F5);
+            Game.AssertNoExceptions();
+            Assert.True(Game.Logged("Captured a screenshot!"));
+        }
+
+        [Fact]
         public void TheDataSlotReadsKaizensFiles()
         {
             Game.Start("Gameplay");

@@ -133,6 +133,37 @@ namespace ElemensionalRift.Tests
         }
 
         [Fact]
+        public void TheNextModeMovesTheBarButtonAndArrowsAndItsBarSetsItsValue()
+        {
+            Open();
+            Transform button = GameObject.Find("Sub Setting Button").transform;
+            Animator left = GameObject.Find("Left Arrow").GetComponent<Animator>();
+
+            // The left arrow steps the lives down to 1, its end.
+            Move(1, 10f, -12f);
+            Move(1, -2.4f, -2f);
+            Game.Press("P1 Attack");
+            Game.Press("P1 Attack");
+            Game.Frames(1);
+            Assert.True(Game.Drawn("Lives: 1"));
+            Assert.False(left.GetBool("Active"));
+
+            // The timer mode: the button and the left arrow follow its value (9 of 1..118).
+            Move(1, 2.4f, 2f);
+            Game.Press("P1 Attack");
+            Game.Frames(1);
+            Assert.True(Game.Drawn("Time-05:00"));
+            Assert.Equal(-1.375f + 2.75f * 8f / 117f, button.position.x, 3);
+            Assert.True(left.GetBool("Active"));
+
+            // Its bar, pressed in the middle, sets the timer there.
+            Move(1, 0f, -2f);
+            Game.Press("P1 Attack");
+            Assert.True(Game.Drawn("Time-30:00"));
+            Assert.Equal(0f, button.position.x, 1);
+        }
+
+        [Fact]
         public void HoldingElementalForTwoPointFourSecondsLoadsTitle()
         {
             Open();

@@ -44,6 +44,14 @@ namespace ElemensionalRift.Tests
         }
 
         [Fact]
+        public void TextThatIsNotVersionDataGivesTheWarning()
+        {
+            TitleWithServer("<html><body>Not Found</body></html>");
+            Assert.True(Game.Logged("Version control data invalid and aborting read attempt."));
+            Assert.True(Game.Drawn("Unable to find version control data!"));
+        }
+
+        [Fact]
         public void NoServerGivesTheWarning()
         {
             Game.Start("Title");

@@ -80,7 +80,12 @@ public class VersionControlManager : MonoBehaviour
             if( l_Data.ToString() != string.Empty )
             {
                 m_VersionData = DeserializeObject( l_Data ) as VersionData;
-                if( c_sKeyCode != m_VersionData.KeyCode )
+                if( m_VersionData == null )
+                {
+                    Debug.Log( "Version control data invalid and aborting read attempt." );
+                    m_bVersionRead = false;
+                }
+                else if( c_sKeyCode != m_VersionData.KeyCode )
                 {
                     Debug.Log( "Invalid key code!  Rejecting version control data." );
                     m_bVersionRead = false;
@@ -118,7 +123,15 @@ public class VersionControlManager : MonoBehaviour
         XmlTextReader xmlReader = new XmlTextReader( memoryStream );
         xmlReader.XmlResolver = null;
 
-        return serializer.Deserialize( xmlReader );
+        // Text that isn't version XML (an error page, a truncated file) gives no data.
+        try
+        {
+            return serializer.Deserialize( xmlReader );
+        }
+        catch( System.InvalidOperationException )
+        {
+            return null;
+        }
     }
 
 }

@@ -722,27 +722,35 @@ namespace CharacterSelectionManager
             {
                 case 1:
                     m_fGameplayMode = 2f;
+                    UpdateScrollBarButtonPosition(m_iGMsTimer, 1, c_iMaxTimerLength);
                     break;
                 case 2:
                     m_fGameplayMode = 3f;
+                    UpdateScrollBarButtonPosition(m_iGMsTetherLives, 1, c_iMaxLivesCount);
                     break;
                 case 3:
                     m_fGameplayMode = 4f;
+                    UpdateScrollBarButtonPosition(m_iGMsProwessTimer, 1, c_iMaxTimerLength);
                     break;
                 case 4:
                     m_fGameplayMode = 5f;
+                    UpdateScrollBarButtonPosition(m_iGMsBountyLives, 1, c_iMaxBountyLives);
                     break;
                 case 5:
                     m_fGameplayMode = 6f;
+                    UpdateScrollBarButtonPosition(m_iGMsShopperTimer, 1, c_iMaxTimerLength);
                     break;
                 case 6:
                     m_fGameplayMode = 7f;
+                    UpdateScrollBarButtonPosition(m_iGMsXPDriveLevel, 2, c_iMaxLevelCap);
                     break;
                 case 7:
                     m_fGameplayMode = 1f;
+                    UpdateScrollBarButtonPosition(m_iGMsLives, 1, c_iMaxLivesCount);
                     break;
                 default:
                     m_fGameplayMode = 1f;
+                    UpdateScrollBarButtonPosition(m_iGMsLives, 1, c_iMaxLivesCount);
                     break;
             }
 
@@ -937,31 +945,37 @@ namespace CharacterSelectionManager
                 case 2:  // Match's Timer Length.
                     iMin = 1;
                     iMax = c_iMaxTimerLength;
+                    m_iGMsTimer = Mathf.RoundToInt((a_Pos - a_Min) / (a_Max - a_Min) * (iMax - iMin)) + iMin;
                     iValue = m_iGMsTimer;
                     break;
                 case 3:  // Tether Lives...
                     iMin = 1;
                     iMax = c_iMaxLivesCount;
+                    m_iGMsTetherLives = Mathf.RoundToInt((a_Pos - a_Min) / (a_Max - a_Min) * (iMax - iMin)) + iMin;
                     iValue = m_iGMsTetherLives;
                     break;
                 case 4:  // Prowess Timer...
                     iMin = 1;
                     iMax = c_iMaxTimerLength;
+                    m_iGMsProwessTimer = Mathf.RoundToInt((a_Pos - a_Min) / (a_Max - a_Min) * (iMax - iMin)) + iMin;
                     iValue = m_iGMsProwessTimer;
                     break;
                 case 5:  // Bounty Lives...
                     iMin = 1;
                     iMax = c_iMaxBountyLives;
+                    m_iGMsBountyLives = Mathf.RoundToInt((a_Pos - a_Min) / (a_Max - a_Min) * (iMax - iMin)) + iMin;
                     iValue = m_iGMsBountyLives;
                     break;
                 case 6:  // Timer Length for Shopper.
                     iMin = 1;
                     iMax = c_iMaxTimerLength;
+                    m_iGMsShopperTimer = Mathf.RoundToInt((a_Pos - a_Min) / (a_Max - a_Min) * (iMax - iMin)) + iMin;
                     iValue = m_iGMsShopperTimer;
                     break;
                 case 7:  // Level Cap for XP Drive.
                     iMin = 2;
                     iMax = c_iMaxLevelCap;
+                    m_iGMsXPDriveLevel = Mathf.RoundToInt((a_Pos - a_Min) / (a_Max - a_Min) * (iMax - iMin)) + iMin;
                     iValue = m_iGMsXPDriveLevel;
                     break;
                 default:

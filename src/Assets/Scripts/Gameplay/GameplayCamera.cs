@@ -112,9 +112,12 @@ public class GameplayCamera : MonoBehaviour
 	void Update ()
     {
         // Background relative to the camera's focal point
-        m_pFBackground.transform.position = new Vector3(transform.position.x + m_v2BackgroundOffset.x,
-                                                        transform.position.y + m_v2BackgroundOffset.y,
-                                                        0.0f);
+        if(m_pFBackground != null)
+        {
+            m_pFBackground.transform.position = new Vector3(transform.position.x + m_v2BackgroundOffset.x,
+                                                            transform.position.y + m_v2BackgroundOffset.y,
+                                                            0.0f);
+        }
 
         // Player presses the key to capture the screenshot
         if(Input.GetKeyDown(m_KCScreenCaptureKey))

@@ -175,7 +175,7 @@ public class GameplayManager : MonoBehaviour
 
                     if(iValidCharCount == 1)
                     {
-                        ExtremePositions.Set(HostCharacter.transform.position.x, HostCharacter.transform.position.y, HostCharacter.transform.position.x, HostCharacter.transform.position.y);
+                        ExtremePositions.Set(HostCharacter.transform.position.x, HostCharacter.transform.position.y, 0, 0);
                     }
                     else
                     {
