@@ -89,7 +89,7 @@ namespace ProjectileBase.Kaizen_Jump {
         }
         
         public void RecalculateCurrentDamageData() {
-            float fCurrentSpeedLerper = (Mathf.Abs(GetComponent<Rigidbody2D>().velocity.x) - c_fStartingSpeed)/(c_fMaxSpeed - c_fStartingSpeed);
+            float fCurrentSpeedLerper = (GetComponent<Rigidbody2D>().velocity.magnitude - c_fStartingSpeed)/(c_fMaxSpeed - c_fStartingSpeed);
             
             m_DamageData.f_sDAttackPower = (c_fMaximumBasePower - c_fBasePower) * fCurrentSpeedLerper + c_fBasePower;
             m_DamageData.f_sDXAxisAtkForce = (c_fMaxXForce - c_fBaseXForce) * fCurrentSpeedLerper + c_fBaseXForce;

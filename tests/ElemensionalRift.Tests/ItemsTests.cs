@@ -117,6 +117,35 @@ namespace ElemensionalRift.Tests
             Game.AssertNoExceptions();
         }
 
+        [Fact]
+        public void ItemThrownPastTheSpeedCapHitsWithTheCappedPower()
+        {
+            Game.Start("Gameplay");
+            Game.Frames(10);
+            CharacterBase p1 = Game.Fighter(0), p2 = Game.Fighter(1);
+            Game.Place(p1, 20f);
+            Game.Place(p2, 45f);
+            ItemBase zapper = Drop(c_iZiequeZapper, 22f);
+            // As light as the mask (1), it leaves Drake's throw on the run at about 64, past the cap of 33.3.
+            zapper.GetComponent<Rigidbody2D>().mass = 1f;
+            Game.Place(p1, zapper.transform.position.x);
+            Game.Frames(10);
+            Game.Press("P1 Attack");
+            Input.SetAxis("P1 Horizontal", 1f);
+            Game.Frames(40);
+            Game.Place(p2, p1.transform.position.x + 4f);
+            Game.Press("P1 Attack");
+            Input.SetAxis("P1 Horizontal", 0f);
+            FramesUntil(() => p2.m_fHealth > 0f, 10);
+            Assert.True(zapper.GetComponent<Rigidbody2D>().velocity.sqrMagnitude > 1111.2f);
+
+            // Power: mass x 3.75 x (speed / 20 + 0.25), the speed capped at 33.3; against Kaizen's defence (65) at 100.
+            float damage = 3.75f * (Mathf.Sqrt(1111.1111f) / 20f + 0.25f) * 100f / 65f;
+            Assert.InRange(p2.m_fHealth, damage * (1f - 1f / 64f), damage * (1f + 1f / 64f));
+            Assert.True(Game.Logged("Item throw speed exceeded cap with an accel of "));
+            Game.AssertNoExceptions();
+        }
+
         // Drake picks up a mask and throws it at Kaizen; returns it once it sticks on Kaizen's head.
         static ItemBase ThrowMask(out CharacterBase a_Victim)
         {

@@ -123,11 +123,16 @@ namespace ElemensionalRift.Tests
             Assert.False(funnel);
             Game.AssertNoExceptions();
 
-            // The jumping gust flies down ahead of him and disperses on Drake like the standing one; power 5 to 33.
+            // The jumping gust flies down ahead of him at 45 degrees and disperses on Drake like the standing one; its power
+            // grows with its speed along that slant, from 5 at 4 towards 33 at 48. It speeds up by 22 a second, so it hits
+            // one step faster than it was last seen.
             kaizen = Ready(1, eCharacterState.ePSJumpSpecial, out drake);
             Fire(kaizen, eCharacterState.ePSJumpSpecial);
-            Assert.InRange(WaitForHit(drake, 60), 5f * 140f / 120f * (1f - 1f / 32f), 33f * 140f / 120f);
-            gust = Spawned("Kaizen Jump Special");
+            float before = drake.m_fHealth, speed = 0f;
+            for (int i = 0; i < 60 && drake.m_PlayState != eCharacterState.ePSInjured; i++, Game.Frames(1))
+                if ((gust = Spawned("Kaizen Jump Special")) != null) speed = gust.GetComponent<Rigidbody2D>().velocity.magnitude + 22f / 60f;
+            Assert.Equal(eCharacterState.ePSInjured, drake.m_PlayState);
+            AssertDamage(drake.m_fHealth - before, 5f + 28f * (speed - 4f) / 44f, 140f, 120f, 0.0625f);
             Assert.Equal(Vector2.zero, gust.GetComponent<Rigidbody2D>().velocity);
             Game.Frames(14);
             Assert.False(gust);

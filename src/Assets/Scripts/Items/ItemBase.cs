@@ -297,13 +297,13 @@ namespace Items {
             float l_fReturn;
             float l_fAccel = GetComponent<Rigidbody2D>().velocity.sqrMagnitude;
             if( c_fLowerAccelThrowCap < l_fAccel ) {
-                l_fReturn =  GetComponent<Rigidbody2D>().mass * c_fWeightDamageMultiplier *
-                    ( ( Mathf.Sqrt( l_fAccel ) / 20.0f ) + 0.25f );
-            } else {
                 if( c_fMaxAccelThrowDamage < l_fAccel ) {
                     Debug.Log( "Item throw speed exceeded cap with an accel of " + l_fAccel );
                     l_fAccel = c_fMaxAccelThrowDamage;
                 }
+                l_fReturn =  GetComponent<Rigidbody2D>().mass * c_fWeightDamageMultiplier *
+                    ( ( Mathf.Sqrt( l_fAccel ) / 20.0f ) + 0.25f );
+            } else {
                
                 float l_fMultiplier = Mathf.Sqrt( l_fAccel ) * 3.0f / c_fLowerAccelThrowCap;
                 if( 0.5f > l_fMultiplier ) {
