@@ -101,8 +101,8 @@ namespace ProjectileBase.Kaizen_Jump {
         
         protected override void InitializeDamageData() {
             m_DamageData.Initialize();
-            m_DamageData.f_sDHitBoxHeight = gameObject.GetComponent<BoxCollider2D>().size.x;
-            m_DamageData.f_sDHitBoxWidth = gameObject.GetComponent<BoxCollider2D>().size.y;
+            m_DamageData.f_sDHitBoxWidth = gameObject.GetComponent<BoxCollider2D>().size.x;
+            m_DamageData.f_sDHitBoxHeight = gameObject.GetComponent<BoxCollider2D>().size.y;
             
             m_DamageData.f_sDFrictionLerp = 0.1f;
             

@@ -21,6 +21,10 @@ namespace Platforms.Weight
 			m_fCurrentWeightRating = 0.0f;
 			
 			this.GetComponent<ParticleSystem>().Stop();
+
+			// The step clip, as PlatformBase's Start (hidden by this one) would set it.
+			if (m_ASStepSFX != null)
+				this.GetComponent<AudioSource>().clip = m_ASStepSFX;
 		}
 		private void Update()
 		{
@@ -77,7 +81,7 @@ namespace Platforms.Weight
 			{
 				this.GetComponent<AudioSource>().Stop();
 				this.GetComponent<AudioSource>().clip = m_SFXDissolve;
-				this.GetComponent<AudioSource>().Play();
+				AudioSource.PlayClipAtPoint(m_SFXDissolve, this.transform.position);
 				
 				if (m_PlatformManager != null)
 				{					

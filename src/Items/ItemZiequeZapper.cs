@@ -219,12 +219,14 @@ namespace Items
                         if (newcollider == null)
                         {
                             BreakingDownBeginning();
+                            return;
                         }
                     } // if
                 }
                 else
                 {
                     BreakingDownBeginning();
+                    return;
                 } // else
             } // if
 
@@ -530,7 +532,7 @@ namespace Items
                                 l_SDamage.f_sDDizzyPower = l_SDamage.f_sDAttackPower * 3.0f;
                                 l_SDamage.f_sDStunForce = l_SDamage.f_sDAttackPower * 1.0f;
                                 l_SDamage.f_sDBlockedStunForce = l_SDamage.f_sDAttackPower * 0.01f;
-                                l_SDamage.f_sDBlockedElementalDrain = l_SDamage.f_sDBlockedElementalDrain * 0.3333f;
+                                l_SDamage.f_sDBlockedElementalDrain = l_SDamage.f_sDAttackPower * 0.3333f;
                                 l_SDamage.eA_sDAilmentType = ProjectileBase.eAilment.eAilNA;
                                 l_SDamage.f_sDAilmentProbability = 0.0f;
                                 l_SDamage.f_sDRandomizeRange = 0.03125f;
@@ -645,7 +647,7 @@ namespace Items
                                 l_SDamage.f_sDDizzyPower = l_SDamage.f_sDAttackPower * 3.0f;
                                 l_SDamage.f_sDStunForce = l_SDamage.f_sDAttackPower * 1.0f;
                                 l_SDamage.f_sDBlockedStunForce = l_SDamage.f_sDAttackPower * 0.1f;
-                                l_SDamage.f_sDBlockedElementalDrain = l_SDamage.f_sDBlockedElementalDrain * 0.3333f;
+                                l_SDamage.f_sDBlockedElementalDrain = l_SDamage.f_sDAttackPower * 0.3333f;
                                 l_SDamage.eA_sDAilmentType = ProjectileBase.eAilment.eAilNA;
                                 l_SDamage.f_sDAilmentProbability = 0.0f;
                                 l_SDamage.f_sDRandomizeRange = 0.03125f;

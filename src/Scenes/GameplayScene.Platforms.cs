@@ -105,12 +105,10 @@ namespace Scenes
             });
         }
 
-        // The step clip, also in the platform's AudioSource: each platform's own Start hides PlatformBase's, which
-        // would have put it there.
+        // The step clip, which the platform's Start puts in its AudioSource.
         static void StepSFX(PlatformBase a_Platform, string a_Name)
         {
             a_Platform.m_ASStepSFX = SceneKit.Clip(a_Name, 0.25f);
-            a_Platform.GetComponent<AudioSource>().clip = a_Platform.m_ASStepSFX;
         }
 
         // A polygon collider's corners for a box of that size.

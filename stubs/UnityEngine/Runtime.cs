@@ -409,6 +409,16 @@ namespace UnityEngine
         public bool isPlaying { get { return m_bPlaying && clip != null && (loop || Time.time - m_fStarted < clip.length); } }
         public void Play() { m_bPlaying = true; m_fStarted = Time.time; }
         public void Stop() { m_bPlaying = false; }
+        // Unity's one-shot: a source of its own at that point, playing the clip, gone when the clip ends.
+        public static void PlayClipAtPoint(AudioClip a_Clip, Vector3 a_Position)
+        {
+            GameObject one = new GameObject("One shot audio");
+            one.transform.position = a_Position;
+            AudioSource source = one.AddComponent<AudioSource>();
+            source.clip = a_Clip;
+            source.Play();
+            Destroy(one, a_Clip.length);
+        }
     }
 
     public class Animator : Behaviour

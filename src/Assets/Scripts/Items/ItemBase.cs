@@ -189,7 +189,7 @@ namespace Items {
                         l_sDamage.f_sDDizzyPower = l_sDamage.f_sDAttackPower * 3.0f;
                         l_sDamage.f_sDStunForce = l_sDamage.f_sDAttackPower * 1.0f;
                         l_sDamage.f_sDBlockedStunForce = l_sDamage.f_sDAttackPower * 0.01f;
-                        l_sDamage.f_sDBlockedElementalDrain = l_sDamage.f_sDBlockedElementalDrain * 0.3333f;
+                        l_sDamage.f_sDBlockedElementalDrain = l_sDamage.f_sDAttackPower * 0.3333f;
                         l_sDamage.eA_sDAilmentType = ProjectileBase.eAilment.eAilNA;
                         l_sDamage.f_sDAilmentProbability = 0.0f;
                         l_sDamage.f_sDRandomizeRange = 0.03125f;
@@ -267,7 +267,7 @@ namespace Items {
                         l_sDamage.f_sDDizzyPower = l_sDamage.f_sDAttackPower * 3.0f;
                         l_sDamage.f_sDStunForce = l_sDamage.f_sDAttackPower * 1.0f;
                         l_sDamage.f_sDBlockedStunForce = l_sDamage.f_sDAttackPower * 0.01f;
-                        l_sDamage.f_sDBlockedElementalDrain = l_sDamage.f_sDBlockedElementalDrain * 0.3333f;
+                        l_sDamage.f_sDBlockedElementalDrain = l_sDamage.f_sDAttackPower * 0.3333f;
                         l_sDamage.eA_sDAilmentType = ProjectileBase.eAilment.eAilNA;
                         l_sDamage.f_sDAilmentProbability = 0.0f;
                         l_sDamage.f_sDRandomizeRange = 0.03125f;

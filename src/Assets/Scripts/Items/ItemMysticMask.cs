@@ -192,7 +192,6 @@ public class ItemMysticMask : Items.ItemBase {
     // abandons the current state to destroy the item.
     //
     public override bool ForcedUnequip() {
-        transform.parent = null;
         m_ItemState = Items.eItemState.eISUnpossessedDestruct;
         m_iUnpossessedDestructBeginTick = m_iCurrentTick;
         m_Animator.SetTrigger("Breaking");

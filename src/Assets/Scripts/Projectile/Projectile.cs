@@ -85,8 +85,8 @@ namespace ProjectileBase
         virtual protected void InitializeDamageData()
         {
             m_DamageData.Initialize();                                      //initializes to default set-up
-            m_DamageData.f_sDHitBoxHeight   = gameObject.GetComponent<BoxCollider2D>().size.x;        //set up box collider half rect's width
-            m_DamageData.f_sDHitBoxWidth	= gameObject.GetComponent<BoxCollider2D>().size.y;
+            m_DamageData.f_sDHitBoxWidth    = gameObject.GetComponent<BoxCollider2D>().size.x;        //set up box collider half rect's width
+            m_DamageData.f_sDHitBoxHeight	= gameObject.GetComponent<BoxCollider2D>().size.y;
         }
     }
 }

@@ -36,6 +36,10 @@ namespace Platforms
 
                     m_FragmentPieces[i].GetComponent<Rigidbody2D>().Sleep();
                 }
+
+                // The step clip, as PlatformBase's Start (hidden by this one) would set it.
+                if (m_ASStepSFX != null)
+                    GetComponent<AudioSource>().clip = m_ASStepSFX;
             }
 
             // Update is called once per frame

@@ -93,8 +93,8 @@ namespace ProjectileBase.Drake
         override protected void InitializeDamageData()
         {
             m_DamageData.Initialize();                                      //initializes to default set-up
-            m_DamageData.f_sDHitBoxHeight = gameObject.GetComponent<BoxCollider2D>().size.x;        //set up box collider half rect's width
-            m_DamageData.f_sDHitBoxWidth = gameObject.GetComponent<BoxCollider2D>().size.y;
+            m_DamageData.f_sDHitBoxWidth = gameObject.GetComponent<BoxCollider2D>().size.x;        //set up box collider half rect's width
+            m_DamageData.f_sDHitBoxHeight = gameObject.GetComponent<BoxCollider2D>().size.y;
             m_DamageData.f_sDFrictionLerp = 0.1f;                                                   //sets the lerp coefficient of velocity-x slowing down to zero.  Set 0f for no friction effect and 1f for a wall/trap object.
             m_DamageData.eEl_sDElementType = eElement.eElementNA;                           //sets the element of the attack.  If no element set eResultNA to skip elemental damage calculation.
 

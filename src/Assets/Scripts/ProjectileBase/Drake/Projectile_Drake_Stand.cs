@@ -39,16 +39,16 @@ namespace ProjectileBase.Drake
 			if(m_iCurrentFrame <= c_iGrowthFrames)
 			{
 				float fCurScale = ((float)m_iCurrentFrame/(float)c_iGrowthFrames)*c_fMaxGrowthSize;
-				transform.localScale = new Vector3(fCurScale, fCurScale, fCurScale);
+				transform.localScale = new Vector3(m_bRotateClockwise ? fCurScale : -fCurScale, fCurScale, fCurScale);
 			}
 			else if(m_iCurrentFrame > (c_iLifeSpanFrames - c_iShrinkFrames))
 			{
 				float fCurScale = c_fMaxGrowthSize - ((float)(m_iCurrentFrame - (c_iLifeSpanFrames - c_iShrinkFrames))/(float)c_iShrinkFrames)*c_fMaxGrowthSize;
-				transform.localScale = new Vector3(fCurScale, fCurScale, fCurScale);
+				transform.localScale = new Vector3(m_bRotateClockwise ? fCurScale : -fCurScale, fCurScale, fCurScale);
 			}
 			else
 			{
-				transform.localScale = new Vector3(c_fMaxGrowthSize, c_fMaxGrowthSize, c_fMaxGrowthSize);
+				transform.localScale = new Vector3(m_bRotateClockwise ? c_fMaxGrowthSize : -c_fMaxGrowthSize, c_fMaxGrowthSize, c_fMaxGrowthSize);
 			}
 
 			if(m_bRotateClockwise)
@@ -86,6 +86,7 @@ namespace ProjectileBase.Drake
 				break;
 				
 			case "Projectile":
+				if(a_CollidedObject.gameObject.GetComponent<Projectile>().getDamageData().i_sDOwnerID == m_DamageData.i_sDOwnerID) break;
 				Debug.Log("Collision with another projectile.");
 				float fEnergyToGive = a_CollidedObject.gameObject.GetComponent<Projectile>().getDamageData().f_sDBlockedElementalDrain * c_fElementalEnergyAbsorbMultiplier;
 				Debug.Log("Absorb Amount = " + fEnergyToGive.ToString());
@@ -132,6 +133,7 @@ namespace ProjectileBase.Drake
 				break;
 				
 			case "Projectile":
+				if(a_CollidedObject.gameObject.GetComponent<Projectile>().getDamageData().i_sDOwnerID == m_DamageData.i_sDOwnerID) break;
 				Debug.Log("Collision with another projectile.");
 				float fEnergyToGive = a_CollidedObject.gameObject.GetComponent<Projectile>().getDamageData().f_sDBlockedElementalDrain * c_fElementalEnergyAbsorbMultiplier;
 				Debug.Log("Absorb Amount = " + fEnergyToGive.ToString());

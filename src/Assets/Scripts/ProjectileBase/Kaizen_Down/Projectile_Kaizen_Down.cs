@@ -111,8 +111,8 @@ namespace ProjectileBase.Kaizen_Down
 		/// </summary>
 		protected override void InitializeDamageData() {
 			m_DamageData.Initialize();
-			m_DamageData.f_sDHitBoxHeight = this.gameObject.GetComponent<BoxCollider2D>().size.x;
-			m_DamageData.f_sDHitBoxWidth = this.gameObject.GetComponent<BoxCollider2D>().size.y;
+			m_DamageData.f_sDHitBoxWidth = this.gameObject.GetComponent<BoxCollider2D>().size.x;
+			m_DamageData.f_sDHitBoxHeight = this.gameObject.GetComponent<BoxCollider2D>().size.y;
 
 			m_DamageData.eEl_sDElementType = eElement.eElementWind;
 			m_DamageData.f_sDFrictionLerp = 0.1f;
