@@ -89,7 +89,7 @@ namespace ProjectileBase.Kaizen_Jump {
         }
         
         public void RecalculateCurrentDamageData() {
-            float fCurrentSpeedLerper = (Mathf.Abs(GetComponent<Rigidbody2D>().velocity.x) - c_fStartingSpeed)/(c_fMaxSpeed - c_fStartingSpeed);
+            float fCurrentSpeedLerper = (GetComponent<Rigidbody2D>().velocity.magnitude - c_fStartingSpeed)/(c_fMaxSpeed - c_fStartingSpeed);
             
             m_DamageData.f_sDAttackPower = (c_fMaximumBasePower - c_fBasePower) * fCurrentSpeedLerper + c_fBasePower;
             m_DamageData.f_sDXAxisAtkForce = (c_fMaxXForce - c_fBaseXForce) * fCurrentSpeedLerper + c_fBaseXForce;
@@ -101,8 +101,8 @@ namespace ProjectileBase.Kaizen_Jump {
         
         protected override void InitializeDamageData() {
             m_DamageData.Initialize();
-            m_DamageData.f_sDHitBoxHeight = gameObject.GetComponent<BoxCollider2D>().size.x;
-            m_DamageData.f_sDHitBoxWidth = gameObject.GetComponent<BoxCollider2D>().size.y;
+            m_DamageData.f_sDHitBoxWidth = gameObject.GetComponent<BoxCollider2D>().size.x;
+            m_DamageData.f_sDHitBoxHeight = gameObject.GetComponent<BoxCollider2D>().size.y;
             
             m_DamageData.f_sDFrictionLerp = 0.1f;
             
