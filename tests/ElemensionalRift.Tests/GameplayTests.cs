@@ -228,6 +228,20 @@ namespace ElemensionalRift.Tests
         }
 
         [Fact]
+        public void LoneAIFindsNoOneToChaseAndStaysIdle()
+        {
+            // Drake, the A.I. in slot 2, fights alone: neither its own idle choice nor Alpha7 finds a target.
+            Game.Start("Gameplay");
+            SelectKaizenAndDrake(eCMInput.eCMIAI);
+            Game.Find<PlayerSlotObject>().setActiveStatus(0, false);
+            Game.Frames(60);
+            Game.Press(KeyCode.Alpha7);
+            Game.Frames(1);
+            Assert.Equal(AI.eAISubMode.eAISM_M_Idle, Game.Fighter(1).m_AIMode);
+            Game.AssertNoExceptions();
+        }
+
+        [Fact]
         public void CameraFollowsTheAverageWithinLimitsAndTheBackgroundFollows()
         {
             Game.Start("Gameplay");

@@ -252,7 +252,7 @@ namespace ERCharManager
 					}
 				}
 			}
-			return m_pCharacter [i_ClosestTarget];
+			return flag ? m_pCharacter [i_ClosestTarget] : null;
 		}
 
 		// Returns the character prefab based on the character ID parameter.
