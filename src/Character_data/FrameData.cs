@@ -11,7 +11,7 @@ public class FrameData
 	//	Attacks
 	[XmlArrayItem("Attack")]
 	[XmlArray]
-	private Attack[] AttackArray;
+	public Attack[] AttackArray;
 
 	//	JumpPrep
 	[XmlElement("JumpPrep")]

@@ -58,6 +58,10 @@ namespace ElemensionalRift.Tests
             Assert.Equal(2, slot.getCharStatContainer().MaxMidAirJumps);
             Assert.Equal(140f, slot.getCharStatContainer().DirectStats.ElementalAttack);
             Assert.Equal(4f, slot.getFrameDataContainer().MidAirJumpFrames);
+            // Its eight attacks too: the up special, seventh, starts up in 16 frames.
+            Assert.Equal(8, slot.getFrameDataContainer().AttackArray.Length);
+            Assert.Equal("UpSpecial", slot.getFrameDataContainer().AttackArray[6].AttackName);
+            Assert.Equal(16f, slot.getFrameDataContainer().AttackArray[6].StartUpFrames);
             Assert.Equal(new[] { 2, 3 }, slot.getItemValueContainer().Select(v => v.IDTag).ToArray());
         }
 
