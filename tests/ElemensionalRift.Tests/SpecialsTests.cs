@@ -207,6 +207,30 @@ namespace ElemensionalRift.Tests
         }
 
         [Fact]
+        public void DrakeBeamAfterAStandingAttackStrikesWithItsOwnEmptyHitBox()
+        {
+            // His standing attack strikes half a unit ahead of him, 9 off a guard's gauge; his beam's own hit box is
+            // empty and on him. Kaizen guarding half a unit ahead afterwards loses to the beam only its blocked drain (2),
+            // besides what guarding uses (5 a second).
+            CharacterBase kaizen;
+            CharacterBase drake = Ready(0, eCharacterState.ePSUpSpecial, out kaizen);
+            Game.Place(kaizen, 40f);
+            Game.Press("P1 Attack");
+            Assert.Equal(eCharacterState.ePSStandAttack, drake.m_PlayState);
+            WaitUntilIdle(drake);
+            Game.Place(drake, 30f);
+            Game.Place(kaizen, 30.5f);
+            Input.SetButton("P2 Guard", true);
+            Game.Frames(20);
+            float before = Gauge(kaizen);
+            Fire(drake, eCharacterState.ePSUpSpecial);
+            Game.Frames(39);
+            Input.SetButton("P2 Guard", false);
+            Assert.Equal(eCharacterState.ePSGuard, kaizen.m_PlayState);
+            Assert.InRange((before - Gauge(kaizen)) * 135f, 2f + 5f * 40f / 60f - 0.1f, 2f + 5f * 40f / 60f + 0.1f);
+        }
+
+        [Fact]
         public void DrakeShieldTakesInKaizenGustForGauge()
         {
             CharacterBase kaizen;

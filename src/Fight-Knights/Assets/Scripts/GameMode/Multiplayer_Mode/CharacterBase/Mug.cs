@@ -517,6 +517,8 @@ namespace BelneTra
 					//Active Frames.
 					else{					
 						if(!m_bAttackEnabled){
+							m_sDamageData = m_sDUpSpecial;
+							m_THitBoxDetection.localPosition = m_sDamageData.v3_sDLocalPosition;
 							if(m_bFaceRight){
 								GameObject DrakeProj = Instantiate(m_pFUpSpecial, new Vector3(Instance.transform.position.x + .625000f, Instance.transform.position.y + .156250f, 0f), Instance.transform.rotation) as GameObject;
 								DrakeProj.GetComponent<ProjectileBase.Drake.Projectile_Drake_Up>().Initialize(m_iInputID, m_fElementAtkPower * getElementalAttackAilmentMultiplier(), .2617994f);
