@@ -2245,7 +2245,7 @@ namespace BelneTra
             #region Dizzy State Values Update
             if (m_AilmentStatus != ProjectileBase.eAilment.eAilDizzy)
             {
-                m_fDizzyValue -= c_fAilmentDizzyRecoveryPerSec * Time.deltaTime;
+                m_fDizzyValue -= m_fDizzyRegenPerSec * Time.deltaTime;
                 if (m_fDizzyValue < 0)
                 {
                     m_fDizzyValue = 0;
