@@ -174,6 +174,28 @@ namespace ElemensionalRift.Tests
         }
 
         [Fact]
+        public void LandingAHitClearsTheAttackersDizzyMeter()
+        {
+            // Three of Drake's up attacks (dizzy power 80 each) bring Kaizen near his limit (250); Kaizen's standing
+            // attack on Drake clears his meter, so a fourth up attack leaves him clear of the Dizzy ailment.
+            Game.Start("Gameplay");
+            Game.Frames(10);
+            CharacterBase kaizen = Game.Fighter(1), drake = Game.Fighter(0);
+            CharacterBase[] attackers = { drake, drake, drake, kaizen, drake };
+            foreach (CharacterBase a in attackers)
+            {
+                CharacterBase v = a == drake ? kaizen : drake;
+                Game.Place(a, 30f);
+                Game.Place(v, 30.4f);
+                Game.Frames(40);
+                Attack(a, "P" + a.m_iInputID, a == drake ? eCharacterState.ePSUpAttack : eCharacterState.ePSStandAttack);
+                Assert.True(WaitForHit(v, 30) > 0f);
+                Game.Frames(45);
+            }
+            Assert.False(kaizen.m_PEDizzy.GetComponent<ParticleSystem>().isPlaying);
+        }
+
+        [Fact]
         public void AlphaKeysKnockOutAndRespawn()
         {
             Game.Start("Gameplay");

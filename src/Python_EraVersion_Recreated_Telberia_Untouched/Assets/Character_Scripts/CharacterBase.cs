@@ -2822,7 +2822,8 @@ namespace BelneTra
 
 
 
-                return true;
+                //Whether the hit was guarded, as the attacker's NotifyHitContact takes it.
+                return m_PlayState == eCharacterState.ePSGuard;
             }
             return false;
             #endregion
