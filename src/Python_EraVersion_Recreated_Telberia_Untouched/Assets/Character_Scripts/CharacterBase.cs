@@ -1497,7 +1497,7 @@ namespace BelneTra
                 {
                     if (m_fYAxisInput > -c_fDirectionInputDeadZone)
                     {
-                        if (m_fXAxisInput < Mathf.Abs(c_fDirectionInputDeadZone))
+                        if (Mathf.Abs(m_fXAxisInput) < c_fDirectionInputDeadZone)
                         {
                             SetPlayerState(eCharacterState.ePSIdle);
                         }
