@@ -1614,7 +1614,7 @@ namespace BelneTra
             {
                 CheckDirectionFacing();
 
-                if (m_fCurrentFrame >= m_fPrevStateFrame + m_fFrameCountJumpPrep)
+                if (m_fCurrentFrame >= m_fPrevStateFrame + m_fFrameCountMidAirJumpPrep)
                 {
                     m_bLaunchJump = true;
                     m_iNumRemainingMidAirJumps--;
