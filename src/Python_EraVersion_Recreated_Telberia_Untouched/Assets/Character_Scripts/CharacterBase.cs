@@ -1497,7 +1497,7 @@ namespace BelneTra
                 {
                     if (m_fYAxisInput > -c_fDirectionInputDeadZone)
                     {
-                        if (m_fXAxisInput < Mathf.Abs(c_fDirectionInputDeadZone))
+                        if (Mathf.Abs(m_fXAxisInput) < c_fDirectionInputDeadZone)
                         {
                             SetPlayerState(eCharacterState.ePSIdle);
                         }
@@ -1614,7 +1614,7 @@ namespace BelneTra
             {
                 CheckDirectionFacing();
 
-                if (m_fCurrentFrame >= m_fPrevStateFrame + m_fFrameCountJumpPrep)
+                if (m_fCurrentFrame >= m_fPrevStateFrame + m_fFrameCountMidAirJumpPrep)
                 {
                     m_bLaunchJump = true;
                     m_iNumRemainingMidAirJumps--;
@@ -2245,7 +2245,7 @@ namespace BelneTra
             #region Dizzy State Values Update
             if (m_AilmentStatus != ProjectileBase.eAilment.eAilDizzy)
             {
-                m_fDizzyValue -= c_fAilmentDizzyRecoveryPerSec * Time.deltaTime;
+                m_fDizzyValue -= m_fDizzyRegenPerSec * Time.deltaTime;
                 if (m_fDizzyValue < 0)
                 {
                     m_fDizzyValue = 0;
@@ -2822,7 +2822,8 @@ namespace BelneTra
 
 
 
-                return true;
+                //Whether the hit was guarded, as the attacker's NotifyHitContact takes it.
+                return m_PlayState == eCharacterState.ePSGuard;
             }
             return false;
             #endregion
