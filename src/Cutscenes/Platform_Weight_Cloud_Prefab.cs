@@ -18,13 +18,10 @@ namespace Platforms.Weight
 		private 	GameObject 	m_PlatformManager;
 		private void Start()
 		{
+			base.Start();
 			m_fCurrentWeightRating = 0.0f;
 			
 			this.GetComponent<ParticleSystem>().Stop();
-
-			// The step clip, as PlatformBase's Start (hidden by this one) would set it.
-			if (m_ASStepSFX != null)
-				this.GetComponent<AudioSource>().clip = m_ASStepSFX;
 		}
 		private void Update()
 		{

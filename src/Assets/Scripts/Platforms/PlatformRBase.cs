@@ -8,7 +8,7 @@ namespace Platforms
         public AudioClip m_ASStepSFX;
 
         // Use this for initialization
-        void Start()
+        protected void Start()
         {
             if (m_ASStepSFX != null)
                 GetComponent<AudioSource>().clip = m_ASStepSFX;

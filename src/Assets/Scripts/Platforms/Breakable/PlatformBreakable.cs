@@ -23,6 +23,7 @@ namespace Platforms
             // Use this for initialization
             void Start()
             {
+                base.Start();
                 m_FragmentStartingPos = new Vector3[m_FragmentPieces.Length];
                 m_iBirthFrame = Time.frameCount;
                 m_v3StartingPos = transform.position;
@@ -36,10 +37,6 @@ namespace Platforms
 
                     m_FragmentPieces[i].GetComponent<Rigidbody2D>().Sleep();
                 }
-
-                // The step clip, as PlatformBase's Start (hidden by this one) would set it.
-                if (m_ASStepSFX != null)
-                    GetComponent<AudioSource>().clip = m_ASStepSFX;
             }
 
             // Update is called once per frame

@@ -25,13 +25,10 @@ namespace Platforms
                 // Use this for initialization
                 void Start() 
                 {
+                    base.Start();
                     m_iFrameOfFragmentation = 0;
                     m_iCurrentFrame = 0;
                     m_bFragmented = false;
-
-                    // The step clip, as PlatformBase's Start (hidden by this one) would set it.
-                    if (m_ASStepSFX != null)
-                        GetComponent<AudioSource>().clip = m_ASStepSFX;
 				}
 				
 				// Update is called once per frame

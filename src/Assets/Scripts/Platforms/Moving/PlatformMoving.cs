@@ -16,14 +16,11 @@ namespace Platforms
             // Use this for initialization
             void Start() 
             {
+                base.Start();
                 Instance = transform;
                 m_StartPos = Instance.position;
                 m_iBirthFrame = Time.frameCount;
                 m_iCurrentFrame = m_iBirthFrame;
-
-                // The step clip, as PlatformBase's Start (hidden by this one) would set it.
-                if (m_ASStepSFX != null)
-                    GetComponent<AudioSource>().clip = m_ASStepSFX;
             }
 			
 			// Update is called once per frame
