@@ -640,24 +640,24 @@ namespace BelneTra
                 if (m_fCurrentFrame < m_fAilmentBeginTick + c_fFullSizeAilmentDisplayLength)
                 {
                     GUI.DrawTextureWithTexCoords(
-                        new Rect((Screen.width / 6.0f) * m_iInputID + c_fFaintingProcessFrameCount, Screen.height / 32.0f - 6, 64, 64),
+                        new Rect((Screen.width / 6.0f) * m_iInputID + 24, Screen.height / 32.0f - 6, 64, 64),
                         (Texture)m_T2DAilmentGUI,
-                        new Rect(v2UV6464Offset.x, v2UV6464Offset.y, c_fAilmentSlumpElementGaugeRecoveryMultiplier, 0.5f));
+                        new Rect(v2UV6464Offset.x, v2UV6464Offset.y, 0.25f, 0.5f));
                 }
                 else if (m_fCurrentFrame >= m_fAilmentBeginTick + c_fFullSizeAilmentDisplayLength + c_fAilmentDisplayShrinkLength)
                 {
                     GUI.DrawTextureWithTexCoords(
                         new Rect((Screen.width / 6.0f) * m_iInputID + 72, Screen.height / 32.0f + 42, 16, 16),
                         (Texture)m_T2DAilmentGUI,
-                        new Rect(v2UV6464Offset.x, v2UV6464Offset.y, c_fAilmentSlumpElementGaugeRecoveryMultiplier, 0.5f));
+                        new Rect(v2UV6464Offset.x, v2UV6464Offset.y, 0.25f, 0.5f));
                 }
                 else//Full to shrinking size
                 {
                     float fInfoLerp = (m_fCurrentFrame - m_fAilmentBeginTick - c_fFullSizeAilmentDisplayLength) / c_fAilmentDisplayShrinkLength;
                     GUI.DrawTextureWithTexCoords(
-                        new Rect((Screen.width / 6.0f) * m_iInputID + c_fFaintingProcessFrameCount + 48 * fInfoLerp, Screen.height / 32.0f - 6 + 48 * fInfoLerp, 64 - 48 * fInfoLerp, 64 - 48 * fInfoLerp),
+                        new Rect((Screen.width / 6.0f) * m_iInputID + 24 + 48 * fInfoLerp, Screen.height / 32.0f - 6 + 48 * fInfoLerp, 64 - 48 * fInfoLerp, 64 - 48 * fInfoLerp),
                         (Texture)m_T2DAilmentGUI,
-                        new Rect(v2UV6464Offset.x, v2UV6464Offset.y, c_fAilmentSlumpElementGaugeRecoveryMultiplier, 0.5f));
+                        new Rect(v2UV6464Offset.x, v2UV6464Offset.y, 0.25f, 0.5f));
                 }
             }
 
@@ -684,7 +684,7 @@ namespace BelneTra
                 if (m_fCurrentFrame <= m_fPrevFrameInjuryInflictedGUI + c_iGUIComboPopLengthFrames)
                 {
                     float fTimeFraction = (m_fCurrentFrame - m_fPrevFrameInjuryInflictedGUI) / c_iGUIComboPopLengthFrames;
-                    m_GSHealthFont.fontSize = (int)Mathf.Lerp(c_fGUIEnergyExhaustDisplayLength, c_iGUIMinComboFontSize, fTimeFraction);
+                    m_GSHealthFont.fontSize = (int)Mathf.Lerp(c_iGUIMaxComboFontSize, c_iGUIMinComboFontSize, fTimeFraction);
                     GUI.color = Color.Lerp(Color.red, Color.black, fTimeFraction);
                 }
                 else
@@ -692,7 +692,7 @@ namespace BelneTra
                     m_GSHealthFont.fontSize = c_iGUIMinComboFontSize;
                     GUI.color = Color.white;
                 }
-                GUI.Label(new Rect((Screen.width / 6.0f) * m_iInputID + c_fFaintingProcessFrameCount, Screen.height / 32.0f + 42, 64, 32), strCombo, m_GSHealthFont);
+                GUI.Label(new Rect((Screen.width / 6.0f) * m_iInputID + 24, Screen.height / 32.0f + 42, 64, 32), strCombo, m_GSHealthFont);
             }
 
             if (m_PlayState == eCharacterState.ePSFaint)
@@ -700,7 +700,7 @@ namespace BelneTra
                 string strHealth = string.Format("K.O.");
                 m_GSHealthFont.fontSize = c_iGUIFontMaxSizeCap;
                 GUI.color = Color.black;
-                GUI.Label(new Rect((Screen.width / 6.0f) * m_iInputID + c_fFaintingProcessFrameCount, Screen.height / 32.0f - 8, 64, 64), strHealth, m_GSHealthFont);
+                GUI.Label(new Rect((Screen.width / 6.0f) * m_iInputID + 24, Screen.height / 32.0f - 8, 64, 64), strHealth, m_GSHealthFont);
             }
             else
             {
@@ -727,7 +727,7 @@ namespace BelneTra
                         m_RGBGuiColor = Color.Lerp(m_RGBGuiColor, Color.black, (((m_fPrevFrameInjuryInflictedGUI + c_fGUIFontInjuryFontSizeBoostFrameCount) - m_fCurrentFrame) / c_fGUIFontInjuryFontSizeBoostFrameCount));
                     }
                     GUI.color = m_RGBGuiColor;
-                    GUI.Label(new Rect((Screen.width / 6.0f) * m_iInputID + c_fFaintingProcessFrameCount, Screen.height / 32.0f - 8, 64, 64), strHealth, m_GSHealthFont);
+                    GUI.Label(new Rect((Screen.width / 6.0f) * m_iInputID + 24, Screen.height / 32.0f - 8, 64, 64), strHealth, m_GSHealthFont);
                 }
             }
             #endregion
@@ -2867,7 +2867,7 @@ namespace BelneTra
             switch (a_Ailment)
             {
                 case ProjectileBase.eAilment.eAilParalyze:
-                    v2UV6464 = new Vector2(c_fAilmentSlumpElementGaugeRecoveryMultiplier, 0.5f);
+                    v2UV6464 = new Vector2(0.25f, 0.5f);
                     break;
                 case ProjectileBase.eAilment.eAilBurn:
                     v2UV6464 = new Vector2(0.5f, 0.5f);
@@ -2879,7 +2879,7 @@ namespace BelneTra
                     v2UV6464 = new Vector2(0, 0);
                     break;
                 case ProjectileBase.eAilment.eAilPoison:
-                    v2UV6464 = new Vector2(c_fAilmentSlumpElementGaugeRecoveryMultiplier, 0);
+                    v2UV6464 = new Vector2(0.25f, 0);
                     break;
                 case ProjectileBase.eAilment.eAilBurden:
                     v2UV6464 = new Vector2(0.5f, 0);

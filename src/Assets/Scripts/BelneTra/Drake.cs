@@ -160,11 +160,11 @@ namespace BelneTra
 				case eCharacterState.ePSJumpPrep:											
 					BoxCollider2D BCJumpPrep = Instance.GetComponent<BoxCollider2D>() as BoxCollider2D;
 						BCJumpPrep.offset = new Vector2(-0.0625f, 0.0625f);
-						BCJumpPrep.size = new Vector2(0.625f, c_fAilmentMystifyGroundedSpeedMultiplier);
+						BCJumpPrep.size = new Vector2(0.625f, 0.875f);
 					break;
 				case eCharacterState.ePSJump:											
 					BoxCollider2D BCJump = Instance.GetComponent<BoxCollider2D>() as BoxCollider2D;
-						BCJump.offset = new Vector2(-0.03125f, c_fAilmentSlumpElementGaugeRecoveryMultiplier);
+						BCJump.offset = new Vector2(-0.03125f, 0.25f);
 						BCJump.size = new Vector2(0.5625f, 1f);
 					break;
 				case eCharacterState.ePSInjured:											
@@ -191,7 +191,7 @@ namespace BelneTra
 					}
 					BoxCollider2D BCDuckAtk = Instance.GetComponent<BoxCollider2D>() as BoxCollider2D;
 						BCDuckAtk.offset = new Vector2(-0.0625f, -0.0625f);
-						BCDuckAtk.size = new Vector2(0.5625f, c_fAilmentMystifyGroundedSpeedMultiplier);
+						BCDuckAtk.size = new Vector2(0.5625f, 0.875f);
 					m_Animator.SetTrigger("Standard Attack");
 					break;
 				case eCharacterState.ePSUpAttack:	
@@ -239,7 +239,7 @@ namespace BelneTra
 					}
 					BoxCollider2D BCDuckSp = Instance.GetComponent<BoxCollider2D>() as BoxCollider2D;
 						BCDuckSp.offset = new Vector2(-0.125f, 0f);
-						BCDuckSp.size = new Vector2(0.71875f, c_fAilmentMystifyGroundedSpeedMultiplier);
+						BCDuckSp.size = new Vector2(0.71875f, 0.875f);
 					m_Animator.SetTrigger("Special Attack");					
 					break;
 				case eCharacterState.ePSUpSpecial:
@@ -250,7 +250,7 @@ namespace BelneTra
 					}
 					BoxCollider2D BCUpSp = Instance.GetComponent<BoxCollider2D>() as BoxCollider2D;
 						BCUpSp.offset = new Vector2(-0.0625f, 0.125f);
-						BCUpSp.size = new Vector2(0.6875f, c_fAilmentMystifyGroundedSpeedMultiplier);
+						BCUpSp.size = new Vector2(0.6875f, 0.875f);
 					if(m_bFaceRight)
 						Instantiate(m_pFUpSpecialPrep, new Vector3(Instance.transform.position.x + 0.625f, Instance.transform.position.y + 0.15625f, 0f), Instance.transform.rotation);
 					else
@@ -276,7 +276,7 @@ namespace BelneTra
 				case eCharacterState.ePSMidAirJumping:
 						BoxCollider2D BCMidAirJump = Instance.GetComponent<BoxCollider2D>() as BoxCollider2D;
 						BCMidAirJump.offset = new Vector2(-0.0625f, 0.0625f);
-						BCMidAirJump.size = new Vector2(0.625f, c_fAilmentMystifyGroundedSpeedMultiplier);
+						BCMidAirJump.size = new Vector2(0.625f, 0.875f);
 					break;
 				case eCharacterState.ePSFaint:
 					//Handling for faint begin.
@@ -470,11 +470,11 @@ namespace BelneTra
 					else{					
 						if(!m_bAttackEnabled){
 							if(m_bFaceRight){
-								GameObject DrakeProj = Instantiate(m_pFDownSpecial, new Vector3(Instance.transform.position.x + c_fAilmentSlumpElementGaugeRecoveryMultiplier, Instance.transform.position.y - 0.725f, 0f), Instance.transform.rotation) as GameObject;
+								GameObject DrakeProj = Instantiate(m_pFDownSpecial, new Vector3(Instance.transform.position.x + 0.25f, Instance.transform.position.y - 0.725f, 0f), Instance.transform.rotation) as GameObject;
 								DrakeProj.GetComponent<ProjectileBase.Drake.Projectile_Drake_Duck>().Initialize(m_iInputID, m_fElementAtkPower * getElementalAttackAilmentMultiplier());
 							}
 							else{
-								GameObject DrakeProj = Instantiate(m_pFDownSpecial, new Vector3(Instance.transform.position.x - c_fAilmentSlumpElementGaugeRecoveryMultiplier, Instance.transform.position.y - 0.725f, 0f), Instance.transform.rotation) as GameObject;
+								GameObject DrakeProj = Instantiate(m_pFDownSpecial, new Vector3(Instance.transform.position.x - 0.25f, Instance.transform.position.y - 0.725f, 0f), Instance.transform.rotation) as GameObject;
 								DrakeProj.GetComponent<ProjectileBase.Drake.Projectile_Drake_Duck>().Initialize(m_iInputID, m_fElementAtkPower * getElementalAttackAilmentMultiplier());
 							}
 							m_sDamageData = m_sDDuckSpecial;
@@ -601,7 +601,7 @@ namespace BelneTra
 			m_fMaxJumpingForce = 1288f;
 
 			
-			m_fGroundedHaltingMultiplier = c_fGuardedElementalMultiplier;
+			m_fGroundedHaltingMultiplier = 0.1f;
 			
 
 			m_iDizzyLimit = 300;
@@ -670,8 +670,8 @@ namespace BelneTra
 			//Early Initilization of std attack static hitbox.
 			m_sDStandAttack.v3_sDLocalPosition = new Vector3(0.5f, 0f, 0f);
 			m_sDStandAttack.f_sDHitBoxWidth = 0.5625f;
-			m_sDStandAttack.f_sDHitBoxHeight = c_fItemGroundCheckRadius;
-			m_sDStandAttack.f_sDFrictionLerp = c_fGuardedElementalMultiplier;
+			m_sDStandAttack.f_sDHitBoxHeight = 0.375f;
+			m_sDStandAttack.f_sDFrictionLerp = 0.1f;
 			m_sDStandAttack.eEl_sDElementType = ProjectileBase.eElement.eElementNA;
 			m_sDStandAttack.f_sDAttackPower = 15.25f;
 			m_sDStandAttack.f_sDXAxisAtkForce = 1142f;
@@ -685,9 +685,9 @@ namespace BelneTra
 			m_sDStandAttack.f_sDRandomizeRange = 0.125f;
 				
 			m_sDDuckAttack.v3_sDLocalPosition = new Vector3(0.4375f, -0.4375f, 0f);
-			m_sDDuckAttack.f_sDHitBoxWidth = c_fItemGroundCheckRadius;
-			m_sDDuckAttack.f_sDHitBoxHeight = c_fAilmentSlumpElementGaugeRecoveryMultiplier;
-			m_sDDuckAttack.f_sDFrictionLerp = c_fGuardedElementalMultiplier;
+			m_sDDuckAttack.f_sDHitBoxWidth = 0.375f;
+			m_sDDuckAttack.f_sDHitBoxHeight = 0.25f;
+			m_sDDuckAttack.f_sDFrictionLerp = 0.1f;
 			m_sDDuckAttack.eEl_sDElementType = ProjectileBase.eElement.eElementNA;
 			m_sDDuckAttack.f_sDAttackPower = 13f;
 			m_sDDuckAttack.f_sDXAxisAtkForce = 173.5f;
@@ -703,7 +703,7 @@ namespace BelneTra
 			m_sDUpAttack.v3_sDLocalPosition = new Vector3(0.0625f, 0.65625f, 0f);
 			m_sDUpAttack.f_sDHitBoxWidth = 0.625f;
 			m_sDUpAttack.f_sDHitBoxHeight = 0.6875f;
-			m_sDUpAttack.f_sDFrictionLerp = c_fGuardedElementalMultiplier;
+			m_sDUpAttack.f_sDFrictionLerp = 0.1f;
 			m_sDUpAttack.eEl_sDElementType = ProjectileBase.eElement.eElementNA;
 			m_sDUpAttack.f_sDAttackPower = 20.75f;
 			m_sDUpAttack.f_sDXAxisAtkForce = 436f;
@@ -716,10 +716,10 @@ namespace BelneTra
 			m_sDUpAttack.f_sDAilmentProbability = 0f;
 			m_sDUpAttack.f_sDRandomizeRange = 0.125f;
 									
-			m_sDJumpAttack.v3_sDLocalPosition = new Vector3(c_fItemGroundCheckRadius, -0.4375f, 0f);
+			m_sDJumpAttack.v3_sDLocalPosition = new Vector3(0.375f, -0.4375f, 0f);
 			m_sDJumpAttack.f_sDHitBoxWidth = 0.5f;
 			m_sDJumpAttack.f_sDHitBoxHeight = 0.3125f;
-			m_sDJumpAttack.f_sDFrictionLerp = c_fGuardedElementalMultiplier;
+			m_sDJumpAttack.f_sDFrictionLerp = 0.1f;
 			m_sDJumpAttack.eEl_sDElementType = ProjectileBase.eElement.eElementNA;
 			m_sDJumpAttack.f_sDAttackPower = 13.5f;
 			m_sDJumpAttack.f_sDXAxisAtkForce = 612f;
@@ -736,7 +736,7 @@ namespace BelneTra
 			m_sDStandSpecial.v3_sDLocalPosition = new Vector3(0f, 0f, 0f);
 			m_sDStandSpecial.f_sDHitBoxWidth = 0f;
 			m_sDStandSpecial.f_sDHitBoxHeight = 0f;
-			m_sDStandSpecial.f_sDFrictionLerp = c_fGuardedElementalMultiplier;
+			m_sDStandSpecial.f_sDFrictionLerp = 0.1f;
 			m_sDStandSpecial.eEl_sDElementType = ProjectileBase.eElement.eElementNA;
 			m_sDStandSpecial.f_sDAttackPower = 0f;
 			m_sDStandSpecial.f_sDXAxisAtkForce = 0f;
@@ -752,7 +752,7 @@ namespace BelneTra
 			m_sDDuckSpecial.v3_sDLocalPosition = new Vector3(0f, 0f, 0f);
 			m_sDDuckSpecial.f_sDHitBoxWidth = 0f;
 			m_sDDuckSpecial.f_sDHitBoxHeight = 0f;
-			m_sDDuckSpecial.f_sDFrictionLerp = c_fGuardedElementalMultiplier;
+			m_sDDuckSpecial.f_sDFrictionLerp = 0.1f;
 			m_sDDuckSpecial.eEl_sDElementType = ProjectileBase.eElement.eElementNA;
 			m_sDDuckSpecial.f_sDAttackPower = 0f;
 			m_sDDuckSpecial.f_sDXAxisAtkForce = 0f;
@@ -768,7 +768,7 @@ namespace BelneTra
 			m_sDUpSpecial.v3_sDLocalPosition = new Vector3(0f, 0f, 0f);
 			m_sDUpSpecial.f_sDHitBoxWidth = 0f;
 			m_sDUpSpecial.f_sDHitBoxHeight = 0f;
-			m_sDUpSpecial.f_sDFrictionLerp = c_fGuardedElementalMultiplier;
+			m_sDUpSpecial.f_sDFrictionLerp = 0.1f;
 			m_sDUpSpecial.eEl_sDElementType = ProjectileBase.eElement.eElementNA;
 			m_sDUpSpecial.f_sDAttackPower = 0f;
 			m_sDUpSpecial.f_sDXAxisAtkForce = 0f;
@@ -784,7 +784,7 @@ namespace BelneTra
 			m_sDJumpSpecial.v3_sDLocalPosition = new Vector3(0f, 0f, 0f);
 			m_sDJumpSpecial.f_sDHitBoxWidth = 0f;
 			m_sDJumpSpecial.f_sDHitBoxHeight = 0f;
-			m_sDJumpSpecial.f_sDFrictionLerp = c_fGuardedElementalMultiplier;
+			m_sDJumpSpecial.f_sDFrictionLerp = 0.1f;
 			m_sDJumpSpecial.eEl_sDElementType = ProjectileBase.eElement.eElementNA;
 			m_sDJumpSpecial.f_sDAttackPower = 0f;
 			m_sDJumpSpecial.f_sDXAxisAtkForce = 0f;

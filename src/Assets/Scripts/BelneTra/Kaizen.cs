@@ -583,7 +583,7 @@ namespace BelneTra
 
             m_fMaxJumpingForce = 980.0f;
 
-            m_fGroundedHaltingMultiplier = c_fGuardedElementalMultiplier;
+            m_fGroundedHaltingMultiplier = 0.1f;
 
             m_iMaxMidAirJumps = 2;
 
@@ -717,9 +717,9 @@ namespace BelneTra
 
             // ******************************************Specialized Hikigane**********************************************
 
-            m_sDJumpAttack.v3_sDLocalPosition = new Vector3(c_fDirectionInputDeadZone, -0.40625f, 0.0f);
+            m_sDJumpAttack.v3_sDLocalPosition = new Vector3(0.1875f, -0.40625f, 0.0f);
             m_sDJumpAttack.f_sDHitBoxWidth = 1.34375f;
-            m_sDJumpAttack.f_sDHitBoxHeight = c_fDirectionInputDeadZone;
+            m_sDJumpAttack.f_sDHitBoxHeight = 0.1875f;
             m_sDJumpAttack.f_sDFrictionLerp = 0.5f;
             m_sDJumpAttack.eEl_sDElementType = ProjectileBase.eElement.eElementNA;
             m_sDJumpAttack.f_sDAttackPower = 16.0f;

@@ -110,7 +110,7 @@ public class CharSelectCursor : MonoBehaviour
             // Detect Viewport Limits
             Vector3 v3WorldViewport = Camera.main.WorldToViewportPoint(m_Instance.transform.position);
 
-            if (v3WorldViewport.x < c_fLeftViewportLimit || v3WorldViewport.x > c_fUpperViewportLimit)
+            if (v3WorldViewport.x < c_fLeftViewportLimit || v3WorldViewport.x > c_fRightViewportLimit)
             {
                 m_Instance.transform.position = new Vector3(m_Instance.transform.position.x - (fHorizontalInput * c_fMaxCursorMoveSpeed * Time.deltaTime),
                                                             m_Instance.transform.position.y,

@@ -90,7 +90,7 @@ public class GameplayCamera : MonoBehaviour
         // This camera should provide for a way to watch players fight within the game level.
         GetComponent<Camera>().orthographicSize = Screen.height / 2.0f / c_fPixelTileSize;
 
-        m_fXMaxLimit = c_fPixelTileSize;
+        m_fXMaxLimit = 32.0f;
         m_fXMinLimit = -41.0f;
         m_fYMaxLimit = 27;
         m_fYMinLimit = 8.75f;

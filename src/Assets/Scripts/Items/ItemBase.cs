@@ -195,7 +195,7 @@ namespace Items {
                         l_sDamage.f_sDRandomizeRange = 0.03125f;
                         a_CollidedObject.gameObject.GetComponent<BelneTra.CharacterBase>().AttemptInflictInjuryToMe( transform.position,
                                                                                                    l_sDamage,
-                                                                                                   c_fLowerAccelThrowCap,
+                                                                                                   100.0f,
                                                                                                    false );
                         GetComponent<AudioSource>().Stop();
                         GetComponent<AudioSource>().clip = m_SFXImpact;
@@ -273,7 +273,7 @@ namespace Items {
                         l_sDamage.f_sDRandomizeRange = 0.03125f;
                         a_CollidedObject.gameObject.GetComponent<BelneTra.CharacterBase>().AttemptInflictInjuryToMe( transform.position,
                                                                                                    l_sDamage,
-                                                                                                   c_fLowerAccelThrowCap,
+                                                                                                   100.0f,
                                                                                                    false );
                         GetComponent<AudioSource>().Stop();
                         GetComponent<AudioSource>().clip = m_SFXImpact;

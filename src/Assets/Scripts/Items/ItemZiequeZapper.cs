@@ -528,7 +528,7 @@ namespace Items
                                 l_SDamage.eEl_sDElementType = ProjectileBase.eElement.eElementNA;
                                 l_SDamage.f_sDAttackPower = CalculateThrownAttackPower();
                                 l_SDamage.f_sDXAxisAtkForce = l_SDamage.f_sDAttackPower * 50;
-                                l_SDamage.f_sDYAxisAtkForce = l_SDamage.f_sDAttackPower * c_fItemGroundCheckRadius;
+                                l_SDamage.f_sDYAxisAtkForce = l_SDamage.f_sDAttackPower * 0.125f;
                                 l_SDamage.f_sDDizzyPower = l_SDamage.f_sDAttackPower * 3.0f;
                                 l_SDamage.f_sDStunForce = l_SDamage.f_sDAttackPower * 1.0f;
                                 l_SDamage.f_sDBlockedStunForce = l_SDamage.f_sDAttackPower * 0.01f;
@@ -643,7 +643,7 @@ namespace Items
                                 l_SDamage.eEl_sDElementType = ProjectileBase.eElement.eElementNA;
                                 l_SDamage.f_sDAttackPower = CalculateThrownAttackPower();
                                 l_SDamage.f_sDXAxisAtkForce = l_SDamage.f_sDAttackPower * 50;
-                                l_SDamage.f_sDYAxisAtkForce = l_SDamage.f_sDAttackPower * c_fItemGroundCheckRadius;
+                                l_SDamage.f_sDYAxisAtkForce = l_SDamage.f_sDAttackPower * 0.125f;
                                 l_SDamage.f_sDDizzyPower = l_SDamage.f_sDAttackPower * 3.0f;
                                 l_SDamage.f_sDStunForce = l_SDamage.f_sDAttackPower * 1.0f;
                                 l_SDamage.f_sDBlockedStunForce = l_SDamage.f_sDAttackPower * 0.1f;

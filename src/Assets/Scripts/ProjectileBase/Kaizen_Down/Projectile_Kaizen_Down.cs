@@ -125,7 +125,7 @@ namespace ProjectileBase.Kaizen_Down
 			m_DamageData.f_sDBlockedElementalDrain = 12.5f;
 			m_DamageData.eA_sDAilmentType = eAilment.eAilMystify;
 			m_DamageData.f_sDAilmentProbability = 0.15f;
-			m_DamageData.f_sDRandomizeRange = c_fMaxFunnelOffsetRange;
+			m_DamageData.f_sDRandomizeRange = 0.125f;
 		}
 
 		public void OnCollisionEnter2D(Collision2D a_CollidedObject)
