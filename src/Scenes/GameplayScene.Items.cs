@@ -98,7 +98,7 @@ namespace Scenes
         {
             return SceneKit.Prefab("Zieque Zapper Spark", p =>
             {
-                p.tag = "Projectile";
+                p.tag = c_szProjectileTag;
                 p.AddComponent<Rigidbody2D>().gravityScale = 0f;
                 CircleCollider2D circle = p.AddComponent<CircleCollider2D>();
                 circle.radius = 0.25f;

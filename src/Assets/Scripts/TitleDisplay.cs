@@ -80,7 +80,7 @@ public class TitleDisplay : MonoBehaviour
             m_sActiveMenuString = string.Empty;
             for( int i = 0; i < m_szActiveString.Length; ++i )
             {
-                m_sActiveMenuString += "<size=" + (c_iActiveSelectionBaseFontSize + (int)(9.0f*Mathf.Sin( ( m_iCurrentTick - m_iActiveSelectionBeganTick - ( i * c_iActiveSelectionSinSpacingMultiplier ) ) / 45.0f * 3.1415927f ))).ToString() + ">" + m_szActiveString[i] + "</size>";
+                m_sActiveMenuString += "<size=" + (c_iActiveSelectionBaseFontSize + (int)(9.0f*Mathf.Sin( ( m_iCurrentTick - m_iActiveSelectionBeganTick - ( i * c_iActiveSelectionSinSpacingMultiplier ) ) / 45.0f * Mathf.PI ))).ToString() + ">" + m_szActiveString[i] + "</size>";
             }
         }
         else

@@ -115,7 +115,7 @@ namespace BelneTra
 				CalculateAirHorizontalVelocity();
 				break;
 			case eCharacterState.ePSFaint:
-				if(m_fCurrentFrame >= m_fFaintBeginFrame + 24f)
+				if(m_fCurrentFrame >= m_fFaintBeginFrame + c_fFaintingProcessFrameCount)
 					CalculateGroundedHaltingHorizontalVelocity();
 				else
 					CalculateInjuredHorizontalVelocity();

@@ -125,7 +125,7 @@ namespace BelneTra
                     CalculateAirHorizontalVelocity();
                     break;
                 case eCharacterState.ePSFaint:
-                    if (m_fCurrentFrame >= (m_fFaintBeginFrame + 24.0f))
+                    if (m_fCurrentFrame >= (m_fFaintBeginFrame + c_fFaintingProcessFrameCount))
                     {
                         CalculateGroundedHaltingHorizontalVelocity();
                     }

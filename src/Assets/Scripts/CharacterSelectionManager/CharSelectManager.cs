@@ -104,25 +104,25 @@ namespace CharacterSelectionManager
                 switch (a)
                 {
                     case 1:
-                        UpdateScrollBarButtonPosition(m_iGMsLives, 1, c_iMaxLivesCount);
+                        UpdateScrollBarButtonPosition(m_iGMsLives, c_iMinLivesCount, c_iMaxLivesCount);
                         break;
                     case 2:
-                        UpdateScrollBarButtonPosition(m_iGMsTimer, 1, c_iMaxTimerLength);
+                        UpdateScrollBarButtonPosition(m_iGMsTimer, c_iMinTimerLength, c_iMaxTimerLength);
                         break;
                     case 3:
-                        UpdateScrollBarButtonPosition(m_iGMsTetherLives, 1, c_iMaxLivesCount);
+                        UpdateScrollBarButtonPosition(m_iGMsTetherLives, c_iMinLivesCount, c_iMaxLivesCount);
                         break;
                     case 4:
-                        UpdateScrollBarButtonPosition(m_iGMsProwessTimer, 1, c_iMaxTimerLength);
+                        UpdateScrollBarButtonPosition(m_iGMsProwessTimer, c_iMinTimerLength, c_iMaxTimerLength);
                         break;
                     case 5:
-                        UpdateScrollBarButtonPosition(m_iGMsBountyLives, 1, c_iMaxBountyLives);
+                        UpdateScrollBarButtonPosition(m_iGMsBountyLives, c_iMinBountyLives, c_iMaxBountyLives);
                         break;
                     case 6:
-                        UpdateScrollBarButtonPosition(m_iGMsShopperTimer, 1, c_iMaxTimerLength);
+                        UpdateScrollBarButtonPosition(m_iGMsShopperTimer, c_iMinTimerLength, c_iMaxTimerLength);
                         break;
                     case 7:
-                        UpdateScrollBarButtonPosition(m_iGMsXPDriveLevel, 2, c_iMaxLevelCap);
+                        UpdateScrollBarButtonPosition(m_iGMsXPDriveLevel, c_iMinLevelCap, c_iMaxLevelCap);
                         break;
                     default:
                         Debug.Log("Unexpected game mode boot-up.  Attempting to modify " + a.ToString() + ".");
@@ -722,35 +722,35 @@ namespace CharacterSelectionManager
             {
                 case 1:
                     m_fGameplayMode = 2f;
-                    UpdateScrollBarButtonPosition(m_iGMsTimer, 1, c_iMaxTimerLength);
+                    UpdateScrollBarButtonPosition(m_iGMsTimer, c_iMinTimerLength, c_iMaxTimerLength);
                     break;
                 case 2:
                     m_fGameplayMode = 3f;
-                    UpdateScrollBarButtonPosition(m_iGMsTetherLives, 1, c_iMaxLivesCount);
+                    UpdateScrollBarButtonPosition(m_iGMsTetherLives, c_iMinLivesCount, c_iMaxLivesCount);
                     break;
                 case 3:
                     m_fGameplayMode = 4f;
-                    UpdateScrollBarButtonPosition(m_iGMsProwessTimer, 1, c_iMaxTimerLength);
+                    UpdateScrollBarButtonPosition(m_iGMsProwessTimer, c_iMinTimerLength, c_iMaxTimerLength);
                     break;
                 case 4:
                     m_fGameplayMode = 5f;
-                    UpdateScrollBarButtonPosition(m_iGMsBountyLives, 1, c_iMaxBountyLives);
+                    UpdateScrollBarButtonPosition(m_iGMsBountyLives, c_iMinBountyLives, c_iMaxBountyLives);
                     break;
                 case 5:
                     m_fGameplayMode = 6f;
-                    UpdateScrollBarButtonPosition(m_iGMsShopperTimer, 1, c_iMaxTimerLength);
+                    UpdateScrollBarButtonPosition(m_iGMsShopperTimer, c_iMinTimerLength, c_iMaxTimerLength);
                     break;
                 case 6:
                     m_fGameplayMode = 7f;
-                    UpdateScrollBarButtonPosition(m_iGMsXPDriveLevel, 2, c_iMaxLevelCap);
+                    UpdateScrollBarButtonPosition(m_iGMsXPDriveLevel, c_iMinLevelCap, c_iMaxLevelCap);
                     break;
                 case 7:
                     m_fGameplayMode = 1f;
-                    UpdateScrollBarButtonPosition(m_iGMsLives, 1, c_iMaxLivesCount);
+                    UpdateScrollBarButtonPosition(m_iGMsLives, c_iMinLivesCount, c_iMaxLivesCount);
                     break;
                 default:
                     m_fGameplayMode = 1f;
-                    UpdateScrollBarButtonPosition(m_iGMsLives, 1, c_iMaxLivesCount);
+                    UpdateScrollBarButtonPosition(m_iGMsLives, c_iMinLivesCount, c_iMaxLivesCount);
                     break;
             }
 
@@ -936,44 +936,44 @@ namespace CharacterSelectionManager
             switch (iGameMode)
             {
                 case 1:  // Number of lives for the whole team.
-                    iMin = 1;
+                    iMin = c_iMinLivesCount;
                     iMax = c_iMaxLivesCount;
                     float fValue = (a_Pos - a_Min) / (a_Max - a_Min);  // (0 - 1)
                     m_iGMsLives = Mathf.RoundToInt(fValue * 98f) + 1;  // (1 - 99)
                     iValue = m_iGMsLives;
                     break;
                 case 2:  // Match's Timer Length.
-                    iMin = 1;
+                    iMin = c_iMinTimerLength;
                     iMax = c_iMaxTimerLength;
                     m_iGMsTimer = Mathf.RoundToInt((a_Pos - a_Min) / (a_Max - a_Min) * (iMax - iMin)) + iMin;
                     iValue = m_iGMsTimer;
                     break;
                 case 3:  // Tether Lives...
-                    iMin = 1;
+                    iMin = c_iMinLivesCount;
                     iMax = c_iMaxLivesCount;
                     m_iGMsTetherLives = Mathf.RoundToInt((a_Pos - a_Min) / (a_Max - a_Min) * (iMax - iMin)) + iMin;
                     iValue = m_iGMsTetherLives;
                     break;
                 case 4:  // Prowess Timer...
-                    iMin = 1;
+                    iMin = c_iMinTimerLength;
                     iMax = c_iMaxTimerLength;
                     m_iGMsProwessTimer = Mathf.RoundToInt((a_Pos - a_Min) / (a_Max - a_Min) * (iMax - iMin)) + iMin;
                     iValue = m_iGMsProwessTimer;
                     break;
                 case 5:  // Bounty Lives...
-                    iMin = 1;
+                    iMin = c_iMinBountyLives;
                     iMax = c_iMaxBountyLives;
                     m_iGMsBountyLives = Mathf.RoundToInt((a_Pos - a_Min) / (a_Max - a_Min) * (iMax - iMin)) + iMin;
                     iValue = m_iGMsBountyLives;
                     break;
                 case 6:  // Timer Length for Shopper.
-                    iMin = 1;
+                    iMin = c_iMinTimerLength;
                     iMax = c_iMaxTimerLength;
                     m_iGMsShopperTimer = Mathf.RoundToInt((a_Pos - a_Min) / (a_Max - a_Min) * (iMax - iMin)) + iMin;
                     iValue = m_iGMsShopperTimer;
                     break;
                 case 7:  // Level Cap for XP Drive.
-                    iMin = 2;
+                    iMin = c_iMinLevelCap;
                     iMax = c_iMaxLevelCap;
                     m_iGMsXPDriveLevel = Mathf.RoundToInt((a_Pos - a_Min) / (a_Max - a_Min) * (iMax - iMin)) + iMin;
                     iValue = m_iGMsXPDriveLevel;
@@ -1011,7 +1011,7 @@ namespace CharacterSelectionManager
             switch (iGameMode)
             {
                 case 1:  // Number of lives for the whole team.
-                    iMin = 1;
+                    iMin = c_iMinLivesCount;
                     iMax = c_iMaxLivesCount;
                     if (a_Increment)
                     {
@@ -1026,7 +1026,7 @@ namespace CharacterSelectionManager
                     }
                     else
                     {
-                        if (m_iGMsLives > 1)
+                        if (m_iGMsLives > c_iMinLivesCount)
                         {
                             m_iGMsLives -= 1;
                         }
@@ -1038,7 +1038,7 @@ namespace CharacterSelectionManager
                     iNewValue = m_iGMsLives;
                     break;
                 case 2:  // Match's Timer Length.
-                    iMin = 1;
+                    iMin = c_iMinTimerLength;
                     iMax = c_iMaxTimerLength;
                     if (a_Increment)
                     {
@@ -1053,7 +1053,7 @@ namespace CharacterSelectionManager
                     }
                     else
                     {
-                        if (m_iGMsTimer > 1)
+                        if (m_iGMsTimer > c_iMinTimerLength)
                         {
                             m_iGMsTimer -= 1;
                         }
@@ -1065,7 +1065,7 @@ namespace CharacterSelectionManager
                     iNewValue = m_iGMsTimer;
                     break;
                 case 3:  // Tether Lives...
-                    iMin = 1;
+                    iMin = c_iMinLivesCount;
                     iMax = c_iMaxLivesCount;
                     if (a_Increment)
                     {
@@ -1080,7 +1080,7 @@ namespace CharacterSelectionManager
                     }
                     else
                     {
-                        if (m_iGMsTetherLives > 1)
+                        if (m_iGMsTetherLives > c_iMinLivesCount)
                         {
                             m_iGMsTetherLives -= 1;
                         }
@@ -1092,7 +1092,7 @@ namespace CharacterSelectionManager
                     iNewValue = m_iGMsTetherLives;
                     break;
                 case 4:  // Prowess Timer...
-                    iMin = 1;
+                    iMin = c_iMinTimerLength;
                     iMax = c_iMaxTimerLength;
                     if (a_Increment)
                     {
@@ -1107,7 +1107,7 @@ namespace CharacterSelectionManager
                     }
                     else
                     {
-                        if (m_iGMsProwessTimer > 1)
+                        if (m_iGMsProwessTimer > c_iMinTimerLength)
                         {
                             m_iGMsProwessTimer -= 1;
                         }
@@ -1119,7 +1119,7 @@ namespace CharacterSelectionManager
                     iNewValue = m_iGMsProwessTimer;
                     break;
                 case 5:  // Bounty Lives...
-                    iMin = 1;
+                    iMin = c_iMinBountyLives;
                     iMax = c_iMaxBountyLives;
                     if (a_Increment)
                     {
@@ -1134,7 +1134,7 @@ namespace CharacterSelectionManager
                     }
                     else
                     {
-                        if (m_iGMsBountyLives > 1)
+                        if (m_iGMsBountyLives > c_iMinBountyLives)
                         {
                             m_iGMsBountyLives -= 1;
                         }
@@ -1146,7 +1146,7 @@ namespace CharacterSelectionManager
                     iNewValue = m_iGMsBountyLives;
                     break;
                 case 6:  // Timer Length for Shopper.
-                    iMin = 1;
+                    iMin = c_iMinTimerLength;
                     iMax = c_iMaxTimerLength;
                     if (a_Increment)
                     {
@@ -1161,7 +1161,7 @@ namespace CharacterSelectionManager
                     }
                     else
                     {
-                        if (m_iGMsShopperTimer > 1)
+                        if (m_iGMsShopperTimer > c_iMinTimerLength)
                         {
                             m_iGMsShopperTimer -= 1;
                         }
@@ -1173,7 +1173,7 @@ namespace CharacterSelectionManager
                     iNewValue = m_iGMsShopperTimer;
                     break;
                 case 7:  // Level Cap for XP Drive.
-                    iMin = 2;
+                    iMin = c_iMinLevelCap;
                     iMax = c_iMaxLevelCap;
                     if (a_Increment)
                     {
@@ -1188,7 +1188,7 @@ namespace CharacterSelectionManager
                     }
                     else
                     {
-                        if (m_iGMsXPDriveLevel > 2)
+                        if (m_iGMsXPDriveLevel > c_iMinLevelCap)
                         {
                             m_iGMsXPDriveLevel -= 1;
                         }

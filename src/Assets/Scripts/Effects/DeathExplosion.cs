@@ -58,7 +58,7 @@ public class DeathExplosion : MonoBehaviour
             m_Fragment8.transform.position = new Vector3(m_Fragment8.transform.position.x + fLongStep * fScaleX, m_Fragment8.transform.position.y - fShortStep * fScaleY);
 
             //fade out over the life span
-            Color FadeColor = new Color(0.0625f, 0.0625f, 0.0625f, 1.0f - m_iCurrentFrame / 30.0f);
+            Color FadeColor = new Color(0.0625f, 0.0625f, 0.0625f, 1.0f - m_iCurrentFrame / (float)c_iLifeSpan);
             m_Fragment1.GetComponent<SpriteRenderer>().color = FadeColor;
             m_Fragment2.GetComponent<SpriteRenderer>().color = FadeColor;
             m_Fragment3.GetComponent<SpriteRenderer>().color = FadeColor;

@@ -30,8 +30,8 @@ public class ItemMysticMask : Items.ItemBase {
         m_iBirthTick = Time.frameCount;
         m_iInactiveBeginTick = m_iBirthTick;
         m_iCurrentTick = m_iBirthTick;
-        m_iOwnerPlayer = -1;                        // defaulting to -1, meaning no one is holding onto this item.
-        m_iItemTypeID = 2;
+        m_iOwnerPlayer = c_iOwnerlessID;            // defaulting to -1, meaning no one is holding onto this item.
+        m_iItemTypeID = (int)Items.EquipmentList.eEquipmentMysticMask;
         m_iBeginWornTick = 0;
         m_iPossessedSelfDestructBeginTick = 0;
         m_iUnpossessedDestructBeginTick = 0;
@@ -41,7 +41,7 @@ public class ItemMysticMask : Items.ItemBase {
         m_ItemState = Items.eItemState.eISBirthInactive;
 
         GetComponent<ParticleSystem>().GetComponent<Renderer>().sortingLayerName = "Item";
-        GetComponent<ParticleSystem>().GetComponent<Renderer>().sortingOrder = 3;
+        GetComponent<ParticleSystem>().GetComponent<Renderer>().sortingOrder = c_iParticleRenderSortingOrder;
 
         m_ParticleSystem.Play();
     }
@@ -150,7 +150,7 @@ public class ItemMysticMask : Items.ItemBase {
         transform.localRotation = Quaternion.identity;
         transform.localScale = Vector3.one;
         gameObject.GetComponent<SpriteRenderer>().sortingLayerName = "Character";
-        gameObject.GetComponent<SpriteRenderer>().sortingOrder = -3;
+        gameObject.GetComponent<SpriteRenderer>().sortingOrder = c_iHeldItemSortingLayer;
 
         m_Animator.SetBool("Facing Right", transform.parent.parent.GetComponent<CharacterBase>().getDirectionFaceRight());
 

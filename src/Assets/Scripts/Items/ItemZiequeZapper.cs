@@ -102,7 +102,7 @@ namespace Items
             m_iBirthTick = Time.frameCount;
             m_iInactiveBeginTick = m_iBirthTick;
             m_iCurrentTick = m_iBirthTick;
-            m_iOwnerPlayer = -1;
+            m_iOwnerPlayer = c_iOwnerlessID;
             m_iItemTypeID = (int)EquipmentList.eEquipmentZiequeZapper;
             m_bPlantedDiggingDownComplete = false;
             m_bDiggingSidewaysComplete = false;
@@ -117,7 +117,7 @@ namespace Items
             // Set starting item state and play effects
             m_ItemState = eItemState.eISBirthInactive;
             m_ParticleSystem.GetComponent<Renderer>( ).sortingLayerName = "Item";
-            m_ParticleSystem.GetComponent<Renderer>( ).sortingOrder = 3;
+            m_ParticleSystem.GetComponent<Renderer>( ).sortingOrder = c_iParticleRenderSortingOrder;
             m_ParticleSystem.Play();
         } // Start
 
@@ -416,7 +416,7 @@ namespace Items
 
             // Change the layering data appropriately
             gameObject.GetComponent<SpriteRenderer>( ).sortingLayerName = "Character";
-            gameObject.GetComponent<SpriteRenderer>( ).sortingOrder = -3;
+            gameObject.GetComponent<SpriteRenderer>( ).sortingOrder = c_iHeldItemSortingLayer;
 
             return true;
         } // PickUpItem

@@ -43,9 +43,9 @@ namespace Platforms
             void Update()
             {
                 m_iCurrentFrame = Time.frameCount;
-                if( m_iCurrentFrame <= m_iBirthFrame + (int)(m_fInitialMoveOffsetSec * 60) && m_fInitialMoveOffsetSec > 0)
+                if( m_iCurrentFrame <= m_iBirthFrame + (int)(m_fInitialMoveOffsetSec * c_iFramesPerSecond) && m_fInitialMoveOffsetSec > 0)
                 {
-                    transform.position = Vector3.Lerp( m_v3StartingPos, (new Vector3( m_v3StartingPos.x - m_v2PosOffset.x, m_v3StartingPos.y - m_v2PosOffset.y )), (float)(m_iCurrentFrame - m_iBirthFrame) / ( m_fInitialMoveOffsetSec * 60 ) );
+                    transform.position = Vector3.Lerp( m_v3StartingPos, (new Vector3( m_v3StartingPos.x - m_v2PosOffset.x, m_v3StartingPos.y - m_v2PosOffset.y )), (float)(m_iCurrentFrame - m_iBirthFrame) / ( m_fInitialMoveOffsetSec * c_iFramesPerSecond ) );
                 }
             }
 

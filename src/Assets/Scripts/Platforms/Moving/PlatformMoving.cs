@@ -26,8 +26,8 @@ namespace Platforms
 			// Update is called once per frame
 			void Update () 
 			{
-                m_iCurrentFrame = ( Time.frameCount - m_iBirthFrame ) % (m_iCycleLengthInSecs * 60);
-                m_fCyclePosition = (float)m_iCurrentFrame / (float)(m_iCycleLengthInSecs * 60);
+                m_iCurrentFrame = ( Time.frameCount - m_iBirthFrame ) % (m_iCycleLengthInSecs * c_iFramesPerSecond);
+                m_fCyclePosition = (float)m_iCurrentFrame / (float)(m_iCycleLengthInSecs * c_iFramesPerSecond);
 			}
 
             void FixedUpdate()

@@ -98,7 +98,7 @@ namespace ProjectileBase.Drake
             m_DamageData.f_sDFrictionLerp = 0.1f;                                                   //sets the lerp coefficient of velocity-x slowing down to zero.  Set 0f for no friction effect and 1f for a wall/trap object.
             m_DamageData.eEl_sDElementType = eElement.eElementNA;                           //sets the element of the attack.  If no element set eResultNA to skip elemental damage calculation.
 
-            m_DamageData.f_sDAttackPower = 5f;                                    //sets the attack power, still needs enemy's defense stat to calculate the damage dealt.
+            m_DamageData.f_sDAttackPower = c_fPower;                              //sets the attack power, still needs enemy's defense stat to calculate the damage dealt.
             m_DamageData.f_sDXAxisAtkForce = c_fXForce;                                      //sets the x-axis force according to the attack.  Code does handle recoil for now, so it's only one direction.
             m_DamageData.f_sDYAxisAtkForce = c_fYForce;                                      //sets the y-axis force according to the attack.
             m_DamageData.f_sDDizzyPower = c_fDizzy;														//sets power character can be sent in the air.  Higher the more air-born.
