@@ -40,8 +40,7 @@ public class FrameDataContainer
 			return false;
 		}
 
-		FrameData d = (FrameData)DeserializeObject(sText);
-		m_FrameData = d;
+		m_FrameData = (FrameData)DeserializeObject(sText);
 		
 		m_bRead = true;
 		return true;

@@ -137,38 +137,38 @@ namespace BelneTra
 				switch(a_State)
 				{
 				case eCharacterState.ePSIdle:											
-					BoxCollider2D BCIdle = Instance.GetComponent<BoxCollider2D>() as BoxCollider2D;
+					BoxCollider2D BCIdle = Instance.GetComponent<BoxCollider2D>();
 						BCIdle.offset = new Vector2(-0.03125f, 0.125f);
 						BCIdle.size = new Vector2(0.625f, 1f);						
 					break;
 				case eCharacterState.ePSWalk:											
 					m_fPrevFootSFXFrame = m_fCurrentFrame;
-					BoxCollider2D BCWalk = Instance.GetComponent<BoxCollider2D>() as BoxCollider2D;
+					BoxCollider2D BCWalk = Instance.GetComponent<BoxCollider2D>();
 						BCWalk.offset = new Vector2(-0.03125f, 0.125f);
 						BCWalk.size = new Vector2(0.625f, 1f);
 					break;
 				case eCharacterState.ePSGuard:											
-					BoxCollider2D BCGuard = Instance.GetComponent<BoxCollider2D>() as BoxCollider2D;
+					BoxCollider2D BCGuard = Instance.GetComponent<BoxCollider2D>();
 						BCGuard.offset = new Vector2(-0.03125f, 0.125f);
 						BCGuard.size = new Vector2(0.5625f, 1f);
 					break;
 				case eCharacterState.ePSDuck:											
-					BoxCollider2D BCDuck = Instance.GetComponent<BoxCollider2D>() as BoxCollider2D;
+					BoxCollider2D BCDuck = Instance.GetComponent<BoxCollider2D>();
 						BCDuck.offset = new Vector2(-0.125f, 0f);
 						BCDuck.size = new Vector2(0.5625f, 0.8125f);
 					break;
 				case eCharacterState.ePSJumpPrep:											
-					BoxCollider2D BCJumpPrep = Instance.GetComponent<BoxCollider2D>() as BoxCollider2D;
+					BoxCollider2D BCJumpPrep = Instance.GetComponent<BoxCollider2D>();
 						BCJumpPrep.offset = new Vector2(-0.0625f, 0.0625f);
 						BCJumpPrep.size = new Vector2(0.625f, 0.875f);
 					break;
 				case eCharacterState.ePSJump:											
-					BoxCollider2D BCJump = Instance.GetComponent<BoxCollider2D>() as BoxCollider2D;
+					BoxCollider2D BCJump = Instance.GetComponent<BoxCollider2D>();
 						BCJump.offset = new Vector2(-0.03125f, 0.25f);
 						BCJump.size = new Vector2(0.5625f, 1f);
 					break;
 				case eCharacterState.ePSInjured:											
-					BoxCollider2D BCInjured = Instance.GetComponent<BoxCollider2D>() as BoxCollider2D;
+					BoxCollider2D BCInjured = Instance.GetComponent<BoxCollider2D>();
 						BCInjured.offset = new Vector2(-0.0625f, 0.0625f);
 						BCInjured.size = new Vector2(0.5625f, 1f);
 					break;
@@ -178,7 +178,7 @@ namespace BelneTra
 						EnergyFailAttackAttempt();
 						return false;
 					}
-					BoxCollider2D BCStdAtk = Instance.GetComponent<BoxCollider2D>() as BoxCollider2D;
+					BoxCollider2D BCStdAtk = Instance.GetComponent<BoxCollider2D>();
 						BCStdAtk.offset = new Vector2(0f, 0.0625f);
 						BCStdAtk.size = new Vector2(0.5625f, 1f);
 					m_Animator.SetTrigger("Standard Attack");
@@ -189,7 +189,7 @@ namespace BelneTra
 						EnergyFailAttackAttempt();
 						return false;
 					}
-					BoxCollider2D BCDuckAtk = Instance.GetComponent<BoxCollider2D>() as BoxCollider2D;
+					BoxCollider2D BCDuckAtk = Instance.GetComponent<BoxCollider2D>();
 						BCDuckAtk.offset = new Vector2(-0.0625f, -0.0625f);
 						BCDuckAtk.size = new Vector2(0.5625f, 0.875f);
 					m_Animator.SetTrigger("Standard Attack");
@@ -200,7 +200,7 @@ namespace BelneTra
 						EnergyFailAttackAttempt();
 						return false;
 					}										
-					BoxCollider2D BCUpAtk = Instance.GetComponent<BoxCollider2D>() as BoxCollider2D;
+					BoxCollider2D BCUpAtk = Instance.GetComponent<BoxCollider2D>();
 						BCUpAtk.offset = new Vector2(-0.0625f, 0.0625f);
 						BCUpAtk.size = new Vector2(0.5625f, 1f);
 					//Manage Bounce Flags.
@@ -215,7 +215,7 @@ namespace BelneTra
 						EnergyFailAttackAttempt();
 						return false;
 					}
-					BoxCollider2D BCJumpAtk = Instance.GetComponent<BoxCollider2D>() as BoxCollider2D;
+					BoxCollider2D BCJumpAtk = Instance.GetComponent<BoxCollider2D>();
 						BCJumpAtk.offset = new Vector2(-0.0625f, 0.125f);
 						BCJumpAtk.size = new Vector2(0.5625f, 1f);
 					m_Animator.SetTrigger("Standard Attack");
@@ -226,7 +226,7 @@ namespace BelneTra
 						EnergyFailAttackAttempt();
 						return false;
 					}
-					BoxCollider2D BCStdSp = Instance.GetComponent<BoxCollider2D>() as BoxCollider2D;
+					BoxCollider2D BCStdSp = Instance.GetComponent<BoxCollider2D>();
 						BCStdSp.offset = new Vector2(-0.03125f, 0.125f);
 						BCStdSp.size = new Vector2(0.75f, 1f);
 					m_Animator.SetTrigger("Special Attack");					
@@ -237,7 +237,7 @@ namespace BelneTra
 						EnergyFailAttackAttempt();
 						return false;
 					}
-					BoxCollider2D BCDuckSp = Instance.GetComponent<BoxCollider2D>() as BoxCollider2D;
+					BoxCollider2D BCDuckSp = Instance.GetComponent<BoxCollider2D>();
 						BCDuckSp.offset = new Vector2(-0.125f, 0f);
 						BCDuckSp.size = new Vector2(0.71875f, 0.875f);
 					m_Animator.SetTrigger("Special Attack");					
@@ -248,7 +248,7 @@ namespace BelneTra
 						EnergyFailAttackAttempt();
 						return false;
 					}
-					BoxCollider2D BCUpSp = Instance.GetComponent<BoxCollider2D>() as BoxCollider2D;
+					BoxCollider2D BCUpSp = Instance.GetComponent<BoxCollider2D>();
 						BCUpSp.offset = new Vector2(-0.0625f, 0.125f);
 						BCUpSp.size = new Vector2(0.6875f, 0.875f);
 					if(m_bFaceRight)
@@ -263,18 +263,18 @@ namespace BelneTra
 						EnergyFailAttackAttempt();
 						return false;
 					}
-					BoxCollider2D BCJumpSp = Instance.GetComponent<BoxCollider2D>() as BoxCollider2D;
+					BoxCollider2D BCJumpSp = Instance.GetComponent<BoxCollider2D>();
 						BCJumpSp.offset = new Vector2(-0.0625f, 0.125f);
 						BCJumpSp.size = new Vector2(0.5625f, 0.9375f);
 					m_Animator.SetTrigger("Special Attack");
 					break;
 				case eCharacterState.ePSLanding:
-					BoxCollider2D BCLanding = Instance.GetComponent<BoxCollider2D>() as BoxCollider2D;
+					BoxCollider2D BCLanding = Instance.GetComponent<BoxCollider2D>();
 						BCLanding.offset = new Vector2(-0.125f, 0f);
 						BCLanding.size = new Vector2(0.5625f, 0.8125f);
 					break;
 				case eCharacterState.ePSMidAirJumping:
-						BoxCollider2D BCMidAirJump = Instance.GetComponent<BoxCollider2D>() as BoxCollider2D;
+						BoxCollider2D BCMidAirJump = Instance.GetComponent<BoxCollider2D>();
 						BCMidAirJump.offset = new Vector2(-0.0625f, 0.0625f);
 						BCMidAirJump.size = new Vector2(0.625f, 0.875f);
 					break;
@@ -283,7 +283,7 @@ namespace BelneTra
 					m_fFaintBeginFrame = m_fCurrentFrame;
 					
 					//Specific hitbox changes.
-					BoxCollider2D BCFaint = Instance.GetComponent<BoxCollider2D>() as BoxCollider2D;
+					BoxCollider2D BCFaint = Instance.GetComponent<BoxCollider2D>();
 						BCFaint.offset = new Vector2(0.03125f, -0.375f);
 						BCFaint.size = new Vector2(1.3125f, 0.5625f);
 					break;

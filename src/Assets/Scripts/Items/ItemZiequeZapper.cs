@@ -407,7 +407,7 @@ namespace Items
             m_ParticleSystem.Clear();
 
             // Set Animator triggers and bools
-            m_Animator.SetBool("Active", (true));
+            m_Animator.SetBool("Active", true);
 
             // Take care of reparenting
             transform.parent = a_Parent;
@@ -433,7 +433,7 @@ namespace Items
             m_ParticleSystem.Play();
 
             // Set Animator triggers and bools
-            m_Animator.SetBool("Active", (false));
+            m_Animator.SetBool("Active", false);
 
             // Set proper transform rendering inforamtion
             transform.parent = null;

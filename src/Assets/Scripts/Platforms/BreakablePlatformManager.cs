@@ -4,7 +4,7 @@ namespace BreakPlatformManager
     public class BreakablePlatformManager : MonoBehaviour
     {
         public Vector2 m_v2PosOffset = Vector2.zero;                    //How far the platform should be shifted to.
-        public float m_fTimeShiftSetupInSec = (float)2;                 //How much time to take to transition to the offset point
+        public float m_fTimeShiftSetupInSec = 2.0f;                     //How much time to take to transition to the offset point
         public float m_fMinRespawnWaitInSec = 10.0f, m_fMaxRespawnWaitInSec = 25.0f;       //How long the manager should wait before respawning a platform after destroyed.
             
         public GameObject[] m_pFSpawnablePlatforms;                     //The platforms to spawn

@@ -5,9 +5,9 @@ namespace Items
     {
         public class ItemZiequeZapper_Tower : ItemBase
         {
-            private const int c_iNumFramesCharging = (int)30;            //How Long it takes to charge
-            private const int c_iNumFramesBreaking = (int)20;            //Frame count before disappearing after breaking.
-            private const float c_fSparkSpawnXOffset = (float)1;            //How far the spark is spawned from the kettle holder
+            private const int c_iNumFramesCharging = 30;            //How Long it takes to charge
+            private const int c_iNumFramesBreaking = 20;            //Frame count before disappearing after breaking.
+            private const float c_fSparkSpawnXOffset = 1.0f;            //How far the spark is spawned from the kettle holder
             private const float c_fSparkSpawnYOffset = 0.25f;            //How far the spark is spawned from the kettle holder
 
                 public GameObject m_gOCharge;                   //The Electricity Charge-up object
