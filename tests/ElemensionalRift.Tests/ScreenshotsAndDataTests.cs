@@ -68,7 +68,7 @@ namespace ElemensionalRift.Tests
             Assert.Equal(17.25f, slot.getCharStatContainer().MaxWalkingSpeed);
             Assert.Equal(2, slot.getCharStatContainer().MaxMidAirJumps);
             Assert.Equal(140f, slot.getCharStatContainer().DirectStats.ElementalAttack);
-            Assert.Equal(4f, slot.getFrameDataContainer().MidAirJumpFrames);
+            Assert.Equal(4f, slot.getFrameDataContainer().MidAirJumpPreparationFrames);
             // Its eight attacks too: the up special, seventh, starts up in 16 frames.
             Assert.Equal(8, slot.getFrameDataContainer().AttackArray.Length);
             Assert.Equal("UpSpecial", slot.getFrameDataContainer().AttackArray[6].AttackName);

@@ -23,5 +23,5 @@ public class FrameData
 
 	//	MidAirJumpPrep
 	[XmlElement("MidAirJumpPrep")]
-	public float MidAirJumpFrames { get; set; }
+	public float MidAirJumpPreparationFrames { get; set; }
 }

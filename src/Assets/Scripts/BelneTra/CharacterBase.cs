@@ -230,7 +230,7 @@ namespace BelneTra
         protected float m_fElementAtkPower = 100;
         protected float m_fElementDefPower = 100;
 
-        protected float m_iDizzyLimit = 250;
+        protected float m_fDizzyLimit = 250;
         protected float m_fDizzyRegenPerSec = 7.5f;
         protected float m_fDizziedRegenPerSec = 50;
         protected float m_fDizziedRegenPerButton = 25;
@@ -901,12 +901,12 @@ namespace BelneTra
             Collider2D PotentialHeldContact = Physics2D.OverlapCircle(m_TGroundCheck.position, c_fItemGroundCheckRadius, m_LMItemMask);
             if (PotentialHeldContact == null)
                 return false;
-            Items.ItemBase a_PotentialHeldItem = PotentialHeldContact.gameObject.GetComponent<Items.ItemBase>();
-            if (a_PotentialHeldItem != null)//double check. PotentialHeldContact
+            Items.ItemBase PotentialHeldItem = PotentialHeldContact.gameObject.GetComponent<Items.ItemBase>();
+            if (PotentialHeldItem != null)//double check. PotentialHeldContact
             {
-                if (a_PotentialHeldItem.IsReadyToPickUp())
+                if (PotentialHeldItem.IsReadyToPickUp())
                 {
-                    if (a_PotentialHeldItem.PickUpItem(m_THeldItemPosition, m_iInputID))
+                    if (PotentialHeldItem.PickUpItem(m_THeldItemPosition, m_iInputID))
                         m_gOHeldItem = PotentialHeldContact.gameObject;
                     return true;
                 }
@@ -2812,7 +2812,7 @@ namespace BelneTra
                     }
                     #endregion
                     m_fDizzyValue += a_DamageData.f_sDDizzyPower;
-                    if (m_fDizzyValue > m_iDizzyLimit)
+                    if (m_fDizzyValue > m_fDizzyLimit)
                     {
                         AttemptApplyAilment(ProjectileBase.eAilment.eAilDizzy);
                     }

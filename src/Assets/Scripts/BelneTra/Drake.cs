@@ -604,7 +604,7 @@ namespace BelneTra
 			m_fGroundedHaltingMultiplier = 0.1f;
 			
 
-			m_iDizzyLimit = 300;
+			m_fDizzyLimit = 300;
 			m_fDizzyRegenPerSec = 5.5f;
 			m_fDizziedRegenPerSec = 42.5f;
 			m_fDizziedRegenPerButton  = 21.75f;

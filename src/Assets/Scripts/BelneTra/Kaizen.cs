@@ -601,7 +601,7 @@ namespace BelneTra
             m_fElementAtkPower = 140.0f;
             m_fElementDefPower = 118.0f;
 
-            m_iDizzyLimit = 250;
+            m_fDizzyLimit = 250;
             m_fDizzyRegenPerSec = 5.0f;
             m_fDizziedRegenPerSec = 50.0f;
             m_fDizziedRegenPerButton = 25.0f;

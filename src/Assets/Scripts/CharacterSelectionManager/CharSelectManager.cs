@@ -100,8 +100,8 @@ namespace CharacterSelectionManager
                 m_iGMsXPDriveLevel = PlayerPrefs.GetInt("FreeplaySelectionModeSubXPDrive", 10);
 
                 // Based on game mode, update variables:
-                int a = Mathf.FloorToInt(m_fGameplayMode);
-                switch (a)
+                int iGameMode = Mathf.FloorToInt(m_fGameplayMode);
+                switch (iGameMode)
                 {
                     case 1:
                         UpdateScrollBarButtonPosition(m_iGMsLives, c_iMinLivesCount, c_iMaxLivesCount);
@@ -125,7 +125,7 @@ namespace CharacterSelectionManager
                         UpdateScrollBarButtonPosition(m_iGMsXPDriveLevel, c_iMinLevelCap, c_iMaxLevelCap);
                         break;
                     default:
-                        Debug.Log("Unexpected game mode boot-up.  Attempting to modify " + a.ToString() + ".");
+                        Debug.Log("Unexpected game mode boot-up.  Attempting to modify " + iGameMode.ToString() + ".");
                         break;
                 }
             }
@@ -245,10 +245,10 @@ namespace CharacterSelectionManager
             }
 
             // Notify the players the firework will now fly if both teams are ready:
-            bool a = getReadyToProceed();
+            bool bReady = getReadyToProceed();
             for (int i = 0; i < 4; i++)
             {
-                m_BustSelection[i].setConfirmationRenderStatus(a);
+                m_BustSelection[i].setConfirmationRenderStatus(bReady);
             }
         }
 
@@ -717,8 +717,8 @@ namespace CharacterSelectionManager
         public void ProceedToNextGameplayMode()
         {
             // Increment the game mode, wrapping around at the end of the list:
-            int a = Mathf.FloorToInt(m_fGameplayMode);
-            switch (a)
+            int iGameMode = Mathf.FloorToInt(m_fGameplayMode);
+            switch (iGameMode)
             {
                 case 1:
                     m_fGameplayMode = 2f;
