@@ -113,7 +113,7 @@ namespace Scenes
             return prefab;
         }
 
-        // A fighter (PLAN.md "Prefab values"): body, collider at its idle size, the children its script moves or reads,
+        // A fighter: body, collider at its idle size, the children its script moves or reads,
         // the seven ailment particles, its HUD font and textures, and its layer masks.
         public static GameObject CharacterPrefab<T>(string a_Name, Vector2 a_IdleOffset, Vector2 a_IdleSize) where T : CharacterBase
         {

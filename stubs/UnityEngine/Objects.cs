@@ -253,7 +253,7 @@ namespace UnityEngine
         }
     }
 
-    // Drives the stand-in: scene registry, object lists, messages and the frame of PLAN.md. The host and tests call it.
+    // Drives the stand-in: scene registry, object lists, messages and the frame loop. The host and tests call it.
     public static class Engine
     {
         static readonly List<GameObject> s_Objects = new List<GameObject>();

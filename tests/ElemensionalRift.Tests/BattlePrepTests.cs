@@ -29,8 +29,8 @@ namespace ElemensionalRift.Tests
         static Rect RectOf(string a_Text) { return GUI.Drawn.Last(c => c.text == a_Text).rect; }
         static Vector3[] Portraits(string a_Name) { return Engine.Live<Renderer>().Where(r => r.name == a_Name).Select(r => r.transform.position).ToArray(); }
 
-        // "Gameplay" is another scene's: asked for, it loads or, while unregistered, is logged as not loadable.
-        static bool GameplayAskedFor() { return Engine.LoadedScene == "Gameplay" || Game.Logged("Scene 'Gameplay' couldn't be loaded"); }
+        // "Gameplay", once asked for, loads.
+        static bool GameplayAskedFor() { return Engine.LoadedScene == "Gameplay"; }
 
         [Fact]
         public void TwoPlayersGetEachOthersQuotesAndNamesAfterTheSlideIn()

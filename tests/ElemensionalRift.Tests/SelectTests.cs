@@ -226,7 +226,7 @@ namespace ElemensionalRift.Tests
             PlayerSlotObject pso = Game.Find<PlayerSlotObject>();
             Game.Press("P2 Attack");
 
-            Assert.True(Engine.LoadedScene == "Freeplay_BattlePrep" || Game.Logged("Scene 'Freeplay_BattlePrep' couldn't be loaded"));
+            Assert.Equal("Freeplay_BattlePrep", Engine.LoadedScene);
             Assert.Equal(new[] { true, true, false, false }, Enumerable.Range(0, 4).Select(pso.getActiveStatus));
             Assert.Equal(eCMChar.eCMCKaizen, pso.getCharacter(0));
             Assert.Equal(eCMChar.eCMCDrake, pso.getCharacter(1));
