@@ -4,9 +4,6 @@ namespace ProjectileBase.Kaizen_Jump {
     using ProjectileBase;
     using BelneTra;
     
-    using ICE_BASE_ELEMENT_STRUCT;
-    using ADVANCE_OPERATOR;
-    
     public class Projectile_Kaizen_Jump : Projectile {
         private const float c_fStartingSpeed = 4.0f;
         private const float c_fAccelSpeed = 22.0f;

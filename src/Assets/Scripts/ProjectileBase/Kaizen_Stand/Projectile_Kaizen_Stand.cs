@@ -3,9 +3,6 @@ namespace ProjectileBase.Kaizen_Stand {
     
     using ProjectileBase;
     using BelneTra;
-    
-    using ICE_BASE_ELEMENT_STRUCT;
-    using ADVANCE_OPERATOR;
 
     public class Projectile_Kaizen_Stand : Projectile {
         private const float c_fStartingSpeed = 5.25f;
